@@ -1,0 +1,31 @@
+/*
+ * On Awake, turns emission off for every particle system in the hierarchy. One frame later it
+ * turns emission back on and replays each system with its children.
+ */
+using UnityEngine;
+using System.Collections;
+
+public class CFX_ShurikenThreadFix : MonoBehaviour
+{
+    private ParticleSystem[] systems;
+
+    void Awake()
+    {
+        systems = GetComponentsInChildren<ParticleSystem>();
+        foreach (ParticleSystem ps in systems)
+        {
+            ps.enableEmission = false;
+        }
+        StartCoroutine("WaitFrame");
+    }
+
+    IEnumerator WaitFrame()
+    {
+        yield return null;
+        foreach (ParticleSystem ps in systems)
+        {
+            ps.enableEmission = true;
+            ps.Play(true);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ChapterOKButton : MonoBehaviour
+{
+	void Start()
+	{
+	}
+	
+	void Update()
+	{
+	}
+
+	void OnClick()
+	{
+	}
+}

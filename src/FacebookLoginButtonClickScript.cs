@@ -1,0 +1,23 @@
+/*
+ * Forwards a click straight to the leaderboard panel's login notification, with no sound and no
+ * press tint.
+ */
+using UnityEngine;
+
+public class FacebookLoginButtonClickScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void OnClick(){
+
+		FacebookLeaderboardPannel.GetInstance ().NotifyLoginButtonClicked ();
+	}
+}

@@ -1,0 +1,21 @@
+/*
+ * A click plays the button sound and passes the invite reward request to the leaderboard panel.
+ */
+using UnityEngine;
+
+public class InviteButton : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnClick(){
+		MusicManager.GetInstance().PlayButtonClickSound();
+		FacebookLeaderboardPannel.GetInstance ().NotifyInviteRewardButtonClick ();
+	}
+}

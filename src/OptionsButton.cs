@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Options button.
+/// </summary>
+public class OptionsButton : MonoBehaviour
+{
+    void OnClick()
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class PlayGameButton : MonoBehaviour
+{
+	void OnClick()
+	{
+        MusicManager.GetInstance().PlayButtonClickSound();
+
+        if (LifeManager.GetInstance().CurrentLives <= 0)
+        {
+            return;
+        }
+
+        StageManager.GetInstance().GotoStage(UserManager.GetInstance().Stage);
+        UIManager.GetInstance().ShowView(2);
+	}
+}
