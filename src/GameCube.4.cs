@@ -668,6 +668,7 @@ public partial class GameCube : MonoBehaviour
 			return false;
 		}
 		GameEngine.GetInstance().DestroyCubeCurrentFrameFlag = true;
+		GameView.GetInstance().AddScore(_fruitScore);
 
 		// Type 3 spawns a coin light beside the tile and a coin bullet on the top banner. Every
 		// other type goes through InvokeDestroyEffect.

@@ -62,6 +62,7 @@ public partial class GameEngine : MonoBehaviour
 		_backgroundFrameVolutionIn = new GameObject[tRow,tCol];
 		_backgroundFrameVolutionOut = new GameObject[tRow,tCol];
 		_backgroundFrameSand = new GameObject[tRow,tCol];
+		_backgroundShadowBlock = new UISprite[tRow,tCol];
 		backgroundBlockDestroyFlag = new bool[tRow,tCol];
 		
 		// With tRow 10, these flag arrays run from index 0 to 10 in each direction.
@@ -106,6 +107,7 @@ public partial class GameEngine : MonoBehaviour
                 backgroundObj.transform.localPosition = new Vector3((float)j * tileWidth, (float)i * tileHeight, +1.00f);
 
                 backgroundSprite = backgroundObj.GetComponent(typeof(UISprite)) as UISprite;
+                _backgroundShadowBlock[i, j] = backgroundSprite;
                 // Checks run in order and the first match wins, so a sun cell is styled as sun
                 // even if a mud query would also be true for it. Each mud branch groups every cell
                 // kind that carries that mud level, so a chained or mushroom cell with mud 2 gets

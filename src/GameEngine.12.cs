@@ -915,7 +915,7 @@ public partial class GameEngine : MonoBehaviour
 
         // Each of the two swapped cells counts once as it lands. After both have landed, both
         // positions are checked for a match. A match passes the swap. If it came from a user drag,
-        // it also arms _checkFruitsMovingFlag and updates UFO lives. If _switchingPass is true,
+        // it also arms _checkFruitsMovingFlag, updates UFO lives and uses one move. If _switchingPass is true,
         // whether set here or earlier, the swap ends. Otherwise ReSwitch swaps the cubes back.
         if (_switching && ((xCo == _switchingCube1X && yCo == _switchingCube1Y)
                 || (xCo == _switchingCube2X && yCo == _switchingCube2Y)))
@@ -933,6 +933,8 @@ public partial class GameEngine : MonoBehaviour
 						_userDragFlag = false;
 						_checkFruitsMovingFlag = true;
 						UpdateUFOLives();
+						StageManager.GetInstance().StageMoves--;
+						GameTopBannerView.GetInstance().UpdateMoves();
 					}
                 }
                 if (_switchingPass)

@@ -9,7 +9,7 @@ public class PauseRestartButton : MonoBehaviour
 
     void OnClick()
     {
-        if (!ShareManager.GetInstance().IsFreeContinue && UserManager.GetInstance().Corns < 500)
+        if (!PackageManager.GetInstance().IsFreeContinue && UserManager.GetInstance().Corns < 500)
         {
             //弹出黄金玉米购买界面 与 通知购买按钮
             MusicManager.GetInstance().PlayButtonClickSound();

@@ -260,7 +260,7 @@ public partial class StageManager
 		case STAGE_MODE_SCORE:
 			StageData.GetInstance().GetStageTargetScore(out _targetScore,out _fullScore);
 			break;
-		case STAGE_MODE_CASE:
+		case STAGE_MODE_GATHER:
 			_gatherNum1 = 0;
 			_gatherNum2 = 0;
 			_gatherNum3 = 0;
@@ -379,20 +379,20 @@ public partial class StageManager
 		}
 			break;		
 		case STAGE_MODE_RESCUE:
-		case STAGE_MODE_RESCUE_CARD:
+		case STAGE_MODE_RESCUE_FROM_MUD:
 		{	
 			_rescueNum = 0;
 			_targetRescueNum = StageData.GetInstance().GetRescueTarget(out _rescueCredit1,out _rescueCredit2,out _rescueCredit3,out _rescueCredit4);
 		}
 			break;
-		case STAGE_MODE_COLOR_SEQ:
+		case STAGE_MODE_COLOR_SQE:
 			_colorSeqCount = 0;
-			_colorSeq = new int[Case.MAX_COLOR_SEQ];
-			_colorSeqCubeType = new int[Case.MAX_COLOR_SEQ];
+			_colorSeq = new int[MAX_COLOR_SEQ_COUNT];
+			_colorSeqCubeType = new int[MAX_COLOR_SEQ_COUNT];
 			_targetColorSeqCount = StageData.GetInstance().GetColorSeq();
 			
 			// generate random sequence of color
-			for (int i = 0; i < Case.MAX_COLOR_SEQ; ++i) {
+			for (int i = 0; i < MAX_COLOR_SEQ_COUNT; ++i) {
 				_colorSeqCubeType[i] = UnityEngine.Random.Range(1, _cubeTypeCount+1);
 			}
 			if (UserManager.GetInstance ().Stage == 41) {

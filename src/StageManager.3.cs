@@ -708,6 +708,11 @@ public partial class StageManager
 			
 			return false;
 		}
+		if (_stageMoves <= 0) {
+			checkLoseFlag = true;
+			checkLoseFrameIndex = 0;
+			return false;
+		}
 		if (loggon) {
 			Debug.Log ("CheckLose       _stageMoves>0");
 		}

@@ -1,0 +1,95 @@
+/*
+ * Names of the cell, tile and gather-type codes that StageManager and GameEngine compare against
+ * (the scheme is in CODES.md). Names that share a value name the same kind.
+ */
+public static class ItemType
+{
+	public const int BACKGROUND_BLANK = 0;
+	public const int JELLO_CUBE = 7;	// highest cube colour
+	public const int MUSHROOM = 8;
+	public const int BACKGROUND_BLANK_NO_CUBE = 13;
+	public const int BACKGROUND_BLANK_NC_MUD_1 = 14;
+	public const int BACKGROUND_BLANK_NC_MUD_2 = 15;
+	public const int BACKGROUND_BLANK_NC_MUD_3 = 16;
+	public const int BACKGROUND_BLANK_NC_MUD_4 = 17;
+	public const int BACKGROUND_MUD_1 = 18;
+	public const int BACKGROUND_MUD_2 = 19;
+	public const int BACKGROUND_MUD_3 = 20;
+	public const int BACKGROUND_MUD_4 = 21;
+	public const int BACKGROUND_BLANK_TRAPPED_FRUIT = 22;
+	public const int TRAPPED_FRUIT = 22;
+	public const int SAND_RESCUE = 22;
+	public const int BACKGROUND_BLANK_TRAPPED_INMUD_FRUIT = 23;
+	public const int MUD_RESCUE = 23;
+	public const int BACKGROUND_BLOCK_ENEMY_1 = 24;
+	public const int BACKGROUND_BLOCK_ENEMY_2 = 25;
+	public const int BACKGROUND_BLOCK_ENEMY_3 = 26;
+	public const int BACKGROUND_BLANK_FRUIT_BUG = 27;
+	public const int BIRD1 = 35;	// grown egg; the slot's GatherTypeEx is the egg tile it starts as
+	public const int FLOWERS = 38;
+	public const int BACKGROUND_BLANK_MUSHROOM_1_MUD_1 = 39;
+	public const int BACKGROUND_BLANK_MUSHROOM_1_MUD_2 = 40;
+	public const int BACKGROUND_BLANK_MUSHROOM_1_MUD_3 = 41;
+	public const int BACKGROUND_BLANK_MUSHROOM_1_MUD_4 = 42;
+	public const int BACKGROUND_BLANK_MUSHROOM_2_MUD_1 = 43;
+	public const int BACKGROUND_BLANK_MUSHROOM_2_MUD_2 = 44;
+	public const int BACKGROUND_BLANK_MUSHROOM_2_MUD_3 = 45;
+	public const int BACKGROUND_GOLDEN = 59;
+	public const int DIAMOND = 64;
+	public const int CLOUD_WALL = 96;
+	public const int BACKGROUND_BLOCK_CHAIN_1 = 211;
+	public const int CHAIN = 211;
+	public const int BACKGROUND_BLOCK_CHAIN_2 = 212;
+	public const int BACKGROUND_BLOCK_CHAIN_3 = 213;
+	public const int BACKGROUND_BLOCK_CHAIN_4 = 214;
+	public const int BACKGROUND_BLOCK_CHAIN_5 = 215;
+	public const int MUSK = 606;
+	// Enemy n on mud level 1 to 4: mud, dark mud, mud ice, dark mud ice.
+	public const int BACKGROUND_BLOCK_MUD_ENEMY_1 = 623;
+	public const int BACKGROUND_BLOCK_DARK_MUD_ENEMY_1 = 624;
+	public const int BACKGROUND_BLOCK_MUD_ICE_ENEMY_1 = 625;
+	public const int BACKGROUND_BLOCK_DARK_MUD_ICE_ENEMY_1 = 626;
+	public const int BACKGROUND_BLOCK_MUD_ENEMY_2 = 627;
+	public const int BACKGROUND_BLOCK_DARK_MUD_ENEMY_2 = 628;
+	public const int BACKGROUND_BLOCK_MUD_ICE_ENEMY_2 = 629;
+	public const int BACKGROUND_BLOCK_DARK_MUD_ICE_ENEMY_2 = 630;
+	public const int BACKGROUND_BLOCK_MUD_ENEMY_3 = 631;
+	public const int BACKGROUND_BLOCK_DARK_MUD_ENEMY_3 = 632;
+	public const int BACKGROUND_BLOCK_MUD_ICE_ENEMY_3 = 633;
+	public const int BACKGROUND_BLOCK_DARK_MUD_ICE_ENEMY_3 = 634;
+	public const int MUSK_FAST = 659;
+	public const int MUSK_CLOCKWISE = 661;
+	public const int MUSK_ANTICLOCK = 662;
+	public const int POWER_5 = 663;
+	public const int SAND = 664;
+	public const int SAND_CLEAN = 664;
+	public const int SAND_SPREAD = 665;
+	public const int FOAM = 666;
+	public const int FOAMFIX = 702;
+	public const int RACE_GATHER_CANDY = 716;
+	public const int Candy = 716;
+	public const int BALL = 745;
+	public const int Hat = 752;
+	public const int EGGY = 763;
+	public const int BACKGROUND_BLOCK_EGG_1 = 780;
+	public const int BACKGROUND_BUG_CHAIN_1 = 781;
+	public const int BACKGROUND_BUG_CHAIN_2 = 782;
+	public const int BACKGROUND_BUG_CHAIN_3 = 783;
+	public const int BACKGROUND_BUG_CHAIN_4 = 784;
+	public const int BACKGROUND_BUG_CHAIN_5 = 785;
+	public const int BLOCK_ICE = 787;
+	public const int GOLD = 789;
+	public const int BIRD2 = 797;
+	public const int BIRD3 = 798;
+	public const int BIRD4 = 799;
+	public const int BACKGROUND_BLANK_BUG_MUD_1 = 791;
+	public const int BACKGROUND_BLANK_BUG_MUD_2 = 792;
+	public const int BACKGROUND_BLANK_BUG_MUD_3 = 793;
+	public const int BACKGROUND_BLANK_BUG_MUD_4 = 794;
+	public const int CHAIN_LOCK = 866;
+	public const int BLACK_HOLE = 879;
+	public const int CASE = 880;
+	public const int COCONUTGHOST = 947;
+	public const int TwoLight = 947;
+	public const int DRIFTING_BOTTLE = 960;
+}

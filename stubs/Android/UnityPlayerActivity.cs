@@ -1,0 +1,66 @@
+// Stands in for the game's Android activity: billing always answers unpaid, ad calls are printed and a loaded interstitial is reported back, each answer on a later frame.
+namespace UnityEngine
+{
+    internal class UnityPlayerActivity : AndroidJavaObject
+    {
+        /// <summary>Objects the Java side sends its answers to, as UnitySendMessage would.</summary>
+        private const string PURCHASE_RECEIVER = "GameEngine";
+
+        private const string ADS_RECEIVER = "Managers";
+
+        internal static readonly UnityPlayerActivity Current = new UnityPlayerActivity();
+
+        private UnityPlayerActivity() : base("com.unity3d.player.UnityPlayerActivity")
+        {
+        }
+
+        public override void Call(string methodName, params object[] args)
+        {
+            switch (methodName)
+            {
+                case "ShowMiBanner":
+                case "ShowBaiduBanner":
+                case "showBanner":
+                case "hideMiBanner":
+                case "hideBaiduBanner":
+                case "hideBanner":
+                case "showMiInterstitial":
+                case "loadOppoInterstitial":
+                    Print(methodName, args);
+                    break;
+                case "loadMiInterstitial":
+                    Print(methodName, args);
+                    SendLater(ADS_RECEIVER, "NotifyMiInterstitialLoaded", "mi");
+                    break;
+                default:
+                    base.Call(methodName, args);
+                    break;
+            }
+        }
+
+        /// <summary>PurchaseItem(activity, productId): there is no billing service, so every purchase fails.</summary>
+        public override void CallStatic(string methodName, params object[] args)
+        {
+            if (methodName == "PurchaseItem")
+            {
+                Print(methodName, new object[] { args[1] });
+                SendLater(PURCHASE_RECEIVER, "PurchaseCorns", "FAIL");
+                return;
+            }
+            base.CallStatic(methodName, args);
+        }
+
+        private static void Print(string methodName, object[] args)
+        {
+            Debug.Log(("ACTIVITY " + methodName + " " + string.Join(" ", args)).TrimEnd());
+        }
+
+        private static void SendLater(string objectName, string methodName, string arg)
+        {
+            Player.OnNextFrame(() => {
+                GameObject go = GameObject.Find(objectName);
+                if (go != null) go.SendMessage(methodName, arg);
+            });
+        }
+    }
+}
