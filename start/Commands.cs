@@ -13,6 +13,19 @@ public static class Commands
     {
         string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0 || w[0].StartsWith("#")) return true;
+        try
+        {
+            return Do(w, line, output);
+        }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+        {
+            output.WriteLine("bad command: " + line.Trim() + " (" + e.Message + ")");
+            return true;
+        }
+    }
+
+    static bool Do(string[] w, string line, TextWriter output)
+    {
         switch (w[0])
         {
             case "frames":
@@ -69,6 +82,7 @@ public static class Commands
                 {
                     GameObject go = Find(Rest(line));
                     if (go == null) output.WriteLine("no object " + Rest(line));
+                    else if (!go.activeInHierarchy) output.WriteLine(go.name + " (inactive)");
                     else Show(go, 0, output);
                 }
                 else
