@@ -433,7 +433,6 @@ public class UserRewardManager : MonoBehaviour {
 		
 		
 		
-		dateKey = UnityEngine.PlayerPrefs.GetString (REWARD_PLAY_TIME_DATE, string.Empty);
 		if (dateKey.Equals (string.Empty)) {
 			rewardPlayLevelDateM = currentDate.Month;
 			rewardPlayLevelDateD = currentDate.Day;

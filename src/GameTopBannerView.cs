@@ -47,6 +47,9 @@ public class GameTopBannerView : MonoBehaviour {
 		gameObject.SetActive(true);
 		UpdateMoves();
 		UpdateTargetObj();
+		//then the stage's training banner, and play starts
+		MessageWindow.GetInstance().ShowStageTargetBanner();
+		GameEngine.GetInstance().CheckStartupViewWindowMove();
 	}
 	
 	public void HideWindowIM()

@@ -24,6 +24,7 @@ public class PurchaseIAP : MonoBehaviour {
         	MessageWindow.GetInstance().ShowWarning("正在处理上一次购买请求，请稍候！");
         	return;
         }
+        IAPConnection.GetInstance().Purchasing = true;
         switch (_purchaseType) {
 		case PurchaseType.PURCHASE_COINS_2000:
 			IAPConnection.GetInstance().Buy2000Corns();

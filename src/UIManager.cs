@@ -37,12 +37,13 @@ public class UIManager : MonoBehaviour {
 	
 	/// <summary>
 	/// Showing the game view starts the round of UserManager's stage, also when the game view is
-	/// already shown (a restart); leaving the game view clears the board.
+	/// already shown (a restart); leaving the game view clears the board and the stage-failed window.
 	/// </summary>
 	public void ShowView(int n)
 	{
 		if (_currentView == VIEW_GAME && n != VIEW_GAME) {
 			GameEngine.GetInstance().GameDestroy();
+			MessageWindow.GetInstance().StageFailedClose();
 		}
 		
 		GameObject target = (n >= 0 && n < views.Length) ? views[n] : null;
