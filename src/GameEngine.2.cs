@@ -716,6 +716,7 @@ public partial class GameEngine : MonoBehaviour {
 			if( durationTotal > timeLimit * 1000 ) {
 				UnityEngine.Debug.Log("GameEngine ||||| time out");
 				GamePause();
+				LifeManager.GetInstance().UseLife();
 				MessageWindow.GetInstance().StageFailed();
 			}
 			

@@ -71,6 +71,12 @@ public static class Commands
                 }
                 else output.WriteLine("unknown key " + (w.Length > 1 ? w[1] : ""));
                 break;
+            case "url":
+                // a link the system hands to the game, as the native side sends it on
+                foreach (GameObject root in Player.Roots.ToArray())
+                    root.BroadcastMessage("OnReceiveFacebookURL", Rest(line), SendMessageOptions.DontRequireReceiver);
+                Player.Frame();
+                break;
             case "pause":
                 Player.ApplicationPause(true);
                 break;

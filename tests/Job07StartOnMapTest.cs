@@ -21,8 +21,9 @@ public class Job07StartOnMapTest : GameTest
         Assert.Contains("ChapterLabel [label \"Chapter 0\\nComplete!\"]", first);
         Assert.DoesNotContain("Exception", first);
 
-        string second = Start("frames 5; " + Shown);
+        string second = Start("frames 5; " + Shown + "; show UI Root/Camera/MapView/DailyTasks/LevelTask");
         Assert.Contains("stageBg [sprite StageStar3]", second);
         Assert.Contains("stageBg [sprite StageOn alpha=0.95]", second);
+        Assert.Contains("process [label \"1/6\"]", second);
     }
 }

@@ -11,11 +11,12 @@ public class Job08ChooseStageTest : GameTest
     [Fact]
     public void StageOneShowsItsTargetsAndPlayStartsTheLevel()
     {
-        string output = Start("frames 60; click " + Stages + "Stage1; frames 30; show " + Panel
+        string output = Start("frames 60; click " + Stages + "Stage1; frames 30; show " + Panel + "; show UI Root/Camera/MapView/BlackBg"
             + "; click " + Panel + "/PlayButton; frames 30; show UI Root/Camera/GameView/TopBanner");
         int game = output.IndexOf("TopBanner");
         Assert.Contains("StageLabel [label \"Level 1\"]", output.Substring(0, game));
         Assert.Contains("Target1 [sprite Cube789]\n    Label [label \"27\"]", output.Substring(0, game));
+        Assert.Contains("BlackBg [sprite BlackBg alpha=0.6]", output);
         Assert.Contains("MovesLabel [label \"25\"]", output.Substring(game));
         Assert.Contains("GatherFruit1 [sprite Cube789]\n    Label [label \"27\"]", output.Substring(game));
         Assert.DoesNotContain("Exception", output);
@@ -27,6 +28,7 @@ public class Job08ChooseStageTest : GameTest
         Build();
         Run("frames 30; click " + Stages + "Stage1; frames 30; click " + Panel + "/CloseButton; frames 60");
         Assert.False(MainView.GetInstance().IsStageViewShow());
+        Assert.False(MainView.GetInstance().blackBg.gameObject.activeSelf);
         Assert.Equal(new Vector3(1136f, -1136f, 0), MainView.GetInstance().stageViewObj.transform.localPosition);
 
         Run("click " + Stages + "Stage2; frames 30");

@@ -1,4 +1,4 @@
-// Stands in for the game's Android activity: billing always answers unpaid, ad calls are printed and a loaded interstitial is reported back, each answer on a later frame.
+// Stands in for the game's Android activity: billing always answers unpaid, ad calls are printed and the MI ads are reported loaded, or failed with no network (Player.BaseUrl empty), each answer on a later frame.
 namespace UnityEngine
 {
     internal class UnityPlayerActivity : AndroidJavaObject
@@ -19,6 +19,9 @@ namespace UnityEngine
             switch (methodName)
             {
                 case "ShowMiBanner":
+                    Print(methodName, args);
+                    if (string.IsNullOrEmpty(Player.BaseUrl)) SendLater(ADS_RECEIVER, "NotifyMiBannerFailed", "no network");
+                    break;
                 case "ShowBaiduBanner":
                 case "showBanner":
                 case "hideMiBanner":
@@ -30,7 +33,8 @@ namespace UnityEngine
                     break;
                 case "loadMiInterstitial":
                     Print(methodName, args);
-                    SendLater(ADS_RECEIVER, "NotifyMiInterstitialLoaded", "mi");
+                    if (string.IsNullOrEmpty(Player.BaseUrl)) SendLater(ADS_RECEIVER, "NotifyMiInterstitialFailed", "no network");
+                    else SendLater(ADS_RECEIVER, "NotifyMiInterstitialLoaded", "mi");
                     break;
                 default:
                     base.Call(methodName, args);

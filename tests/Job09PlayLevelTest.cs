@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class Job09PlayLevelTest : GameTest
+{
+    const string Stages = "UI Root/Camera/MapView/Map/MapPanel/AAATempO/Stage";
+    const string Failed = "UI Root/Camera/MessageWindow/stageFailedWindowPrefab(Clone)";
+    static readonly string[] Dirs = { "", "left", "right", "up", "down" };   // the engine's hint directions 1..4
+
+    /// <summary>A saved game with stages 1..done won, so the map opens at stage done + 1.</summary>
+    void Saved(int done)
+    {
+        string json = "\"HighestStageRecord\":[\"int\",\"" + done + "\"]";
+        for (int s = 1; s <= done; s++)
+            json += ",\"StarLockRecord" + s + "\":[\"int\",\"1\"],\"StageLockRecord" + (s + 1) + "\":[\"int\",\"0\"]";
+        Directory.CreateDirectory(DataFolder);
+        File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), "{" + json + "}");
+    }
+
+    static int Engine(string field)
+    {
+        return (int)typeof(GameEngine).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameEngine.GetInstance());
+    }
+
+    /// <summary>Opens the stage from the map and swipes the engine's own hints until the round ends.</summary>
+    void Play(int stage, string first = "")
+    {
+        Run("frames 5; click " + Stages + stage + "; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 150" + first);
+        for (int i = 0; i < 60 && !GameEngine.GetInstance().Splashing && UIManager.GetInstance().CurrentView() == 2 && Commands.Find(Failed) == null; i++)
+            Run("swipe " + Engine("hintX") + " " + Engine("hintY") + " " + Dirs[Engine("hintDirection")] + "; frames 90");
+    }
+
+    [Fact]
+    public void StageOneIsWonAndTheNextStageUnlocked()
+    {
+        Build();
+        Play(1, "; swipe 3 3 down; frames 200");   // the training's first swap
+        Run("frames 3000");
+        Assert.Equal(UIManager.VIEW_MAP, UIManager.GetInstance().CurrentView());
+        Assert.True(StageManager.StageStars(1) >= 1);
+        Assert.Equal(GameView.GetInstance().Score, StageManager.StageScore(1));
+        Assert.False(StageManager.StageLocked(2));
+        Assert.Contains("stageBg [sprite StageStar", Run("show " + Stages + "1"));
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
+    public void OutOfMovesTheStageFailsAndContinueCostsCorns()
+    {
+        Saved(16);
+        Build();
+        Play(17);
+        Assert.NotNull(Commands.Find(Failed));
+        Assert.Equal(0, StageManager.GetInstance().StageMoves);
+        Assert.Equal(4, LifeManager.GetInstance().CurrentLives);
+        int corns = UserManager.GetInstance().Corns;
+        Run("click " + Failed + "/ContinueButton; frames 30");
+        Assert.Equal(corns - 500, UserManager.GetInstance().Corns);
+        Assert.Equal(UIManager.VIEW_MAP, UIManager.GetInstance().CurrentView());
+        Assert.Null(Commands.Find(Failed));
+    }
+
+    [Fact]
+    public void ContinueWithTooFewCornsOpensTheStoreAndBackGoesToTheMap()
+    {
+        Saved(16);
+        Build();
+        Play(17);
+        UserManager.GetInstance().Corns = 100;
+        Run("click " + Failed + "/ContinueButton; frames 30");
+        Assert.Equal(100, UserManager.GetInstance().Corns);
+        Assert.NotNull(Commands.Find("UI Root/Camera/MessageWindow/goldCornsPurchaseWindowPrefab(Clone)"));
+        Run("click " + Failed + "/BackButton; frames 30");
+        Assert.Equal(UIManager.VIEW_MAP, UIManager.GetInstance().CurrentView());
+        Assert.Equal(100, UserManager.GetInstance().Corns);
+    }
+
+    /// <summary>The tile types on the board by cell.</summary>
+    static Dictionary<(int, int), int> Board()
+    {
+        var b = new Dictionary<(int, int), int>();
+        foreach (GameCube c in Commands.Find("GameEngine").GetComponentsInChildren(typeof(GameCube)))
+            b[(c.GetCOX(), c.GetCOY())] = c.GetCubeType();
+        return b;
+    }
+
+    static bool InLine(Dictionary<(int, int), int> b, int x, int y)
+    {
+        int t = b[(x, y)];
+        int Run(int dx, int dy) { int n = 0; while (b.TryGetValue((x + dx * (n + 1), y + dy * (n + 1)), out int u) && u == t) n++; return n; }
+        return Run(1, 0) + Run(-1, 0) >= 2 || Run(0, 1) + Run(0, -1) >= 2;
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ASwapThatMakesALineScoresAndUsesAMoveElseItSwapsBack(bool line)
+    {
+        Saved(2);
+        Build();
+        Run("frames 5; click " + Stages + "3; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 200");
+        var b = Board();
+        foreach (var ((x, y), t) in b)
+        {
+            if (t < 1 || t > 6 || !b.TryGetValue((x, y + 1), out int u) || u < 1 || u > 6 || u == t) continue;
+            b[(x, y)] = u; b[(x, y + 1)] = t;
+            bool makes = InLine(b, x, y) || InLine(b, x, y + 1);
+            b[(x, y)] = t; b[(x, y + 1)] = u;
+            if (makes != line) continue;
+            int from = Out.ToString().Length;
+            string sounds = Run("swipe " + x + " " + y + " right; frames 60").Substring(from);
+            Assert.Equal(line ? 1 : 2, sounds.Split("AUDIO play se10\n").Length - 1);   // the swap, and the swap back
+            Assert.Equal(line ? 24 : 25, StageManager.GetInstance().StageMoves);
+            Assert.Equal(line, GameView.GetInstance().Score > 0);
+            if (!line) Assert.Equal(b, Board());
+            return;
+        }
+        Assert.Fail("no such swap on the board");
+    }
+
+    [Fact]
+    public void TheHintAppearsAfterFourIdleSeconds()
+    {
+        Saved(2);
+        Build();
+        Run("frames 5; click " + Stages + "3; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 200");
+        Assert.DoesNotContain("hintDotPrefab", Run("show GameEngine/Anchor/GamePanel"));
+        Thread.Sleep(4200);   // the engine times idleness on the wall clock
+        Assert.Contains("hintDotPrefab", Run("frames 5; show GameEngine/Anchor/GamePanel"));
+    }
+}

@@ -1,0 +1,38 @@
+using Xunit;
+
+public class Job15FacebookTest : GameTest
+{
+    const string Fb = "UI Root/Camera/MessageWindow/facebookWindowPrefab(Clone)/";
+    const string Board = "UI Root/Camera/MapView/StageView/Leaderboard";
+    const string Corns = "; show UI Root/Camera/MapView/Top/CornsLabel";
+
+    [Fact]
+    public void LoginListsFriendsScoresAndTheFirstInviteOfTheDayIsRewarded()
+    {
+        string output = Start("frames 5; click UI Root/Camera/MapView/Bottom/FacebookButton; frames 20; click " + Fb + "ConnectButton; frames 20"
+            + "; click " + Fb + "CloseButton; click UI Root/Camera/MapView/Map/MapPanel/AAATempO/Stage1; frames 30; show " + Board
+            + "; click " + Board + "/Window/InviteRewardButton; frames 5" + Corns + "; click " + Board + "/Window/InviteRewardButton; frames 5" + Corns
+            + "; show UI Root/Camera/MapView/Map/MapPanel/AAATempO/Player-Obj; url fb123://open?x=1; show UI Root/Camera/MessageWindow",
+            ("FB_FRIENDS", "201:Ann:3,202:Bob:0"));
+        Assert.Contains("nameLabel [label \"Ann\"]\n        scoreLabel [label \"Level 3\"]", output);
+        Assert.DoesNotContain("Bob", output);                      // Bob has not reached stage 1
+        Assert.Contains("LoadFriendImgFromID  fid=201", output);
+        Assert.Contains("FB AppRequest \"Come and play with me!\" to 201,202", output);
+        Assert.Contains("CornsLabel [label \"2500\"]\nFB AppRequest", output);   // 1000 + 1000 for the login + 500 once a day
+        Assert.EndsWith("CornsLabel [label \"2500\"]", output.Substring(0, output.IndexOf("Player-Obj")).TrimEnd());
+        Assert.Contains("name [label \"Player\"]\n  icon [texture]\n  defaultIcon [sprite DefaultIcon alpha=0]", output);
+        Assert.Contains("Message-Label [label \"URI=fb123://open?x=1\"]", output);
+        Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void WithNoFriendsThePlayerIsAloneInvitesEarnNothingAndTheLoginRewardComesOnce()
+    {
+        string login = "frames 5; click UI Root/Camera/MapView/Map/MapPanel/AAATempO/Stage1; frames 30; click " + Board + "/Window/LoginButton; frames 30";
+        string output = Start(login + "; show " + Board + "/Window/Items; click " + Board + "/Window/InviteRewardButton; frames 5" + Corns);
+        Assert.Contains("Items\n  friendScoreItemPrefab(Clone)\n    iconObj\n      friendIcon [texture]\n    nameLabel [label \"me\"]", output);
+        Assert.Contains("nameLabel [label \"Invite friends\"]", output);
+        Assert.Contains("CornsLabel [label \"2000\"]", output);
+        Assert.Contains("CornsLabel [label \"2000\"]", Start(login + Corns));
+    }
+}
