@@ -181,6 +181,7 @@ public class IAPConnection
 
     public void RestorePurchaseEx()
     {
+        activity.CallStatic("RestorePurchase", activity);
     }
 
     public bool Purchasing

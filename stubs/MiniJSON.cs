@@ -114,10 +114,5 @@ namespace MiniJSON
         {
             return Facebook.MiniJSON.Json.Deserialize(json);
         }
-
-        public static string Serialize(object obj)
-        {
-            return Facebook.MiniJSON.Json.Serialize(obj);
-        }
     }
 }

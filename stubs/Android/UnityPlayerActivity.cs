@@ -8,6 +8,9 @@ namespace UnityEngine
 
         private const string ADS_RECEIVER = "Managers";
 
+        /// <summary>Frames the billing dialog stays up before its answer (about a second).</summary>
+        private const int BILLING_DIALOG_FRAMES = 30;
+
         internal static readonly UnityPlayerActivity Current = new UnityPlayerActivity();
 
         private UnityPlayerActivity() : base("com.unity3d.player.UnityPlayerActivity")
@@ -42,13 +45,19 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>PurchaseItem(activity, productId): there is no billing service, so every purchase fails.</summary>
+        /// <summary>PurchaseItem(activity, productId): there is no billing service, so every purchase fails; RestorePurchase(activity) finds nothing bought.</summary>
         public override void CallStatic(string methodName, params object[] args)
         {
             if (methodName == "PurchaseItem")
             {
                 Print(methodName, new object[] { args[1] });
-                SendLater(PURCHASE_RECEIVER, "PurchaseCorns", "FAIL");
+                SendLater(PURCHASE_RECEIVER, "PurchaseCorns", "FAIL", BILLING_DIALOG_FRAMES);
+                return;
+            }
+            if (methodName == "RestorePurchase")
+            {
+                Print(methodName, new object[0]);
+                SendLater(PURCHASE_RECEIVER, "PurchaseCorns", "RESTORE-F", BILLING_DIALOG_FRAMES);
                 return;
             }
             base.CallStatic(methodName, args);
@@ -59,9 +68,10 @@ namespace UnityEngine
             Debug.Log(("ACTIVITY " + methodName + " " + string.Join(" ", args)).TrimEnd());
         }
 
-        private static void SendLater(string objectName, string methodName, string arg)
+        private static void SendLater(string objectName, string methodName, string arg, int frames = 1)
         {
             Player.OnNextFrame(() => {
+                if (frames > 1) { SendLater(objectName, methodName, arg, frames - 1); return; }
                 GameObject go = GameObject.Find(objectName);
                 if (go != null) go.SendMessage(methodName, arg);
             });

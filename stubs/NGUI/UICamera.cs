@@ -1,4 +1,4 @@
-// Stands in for NGUI's UICamera touch dispatch: a press, release and click are sent to the touched object as NGUI sends them.
+// Stands in for NGUI's UICamera touch dispatch: a press and release are sent to the touched object as NGUI sends them.
 using UnityEngine;
 
 public static class UICamera
@@ -6,12 +6,5 @@ public static class UICamera
     public static void Press(GameObject go, bool pressed)
     {
         go.SendMessage("OnPress", pressed, SendMessageOptions.DontRequireReceiver);
-    }
-
-    public static void Click(GameObject go)
-    {
-        Press(go, true);
-        Press(go, false);
-        go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -1,7 +1,7 @@
 // Stands in for NGUI's UISprite: a widget showing a named sprite of an atlas, optionally filled.
 public class UISprite : UIWidget
 {
-    public enum Type { Simple, Sliced, Tiled, Filled }
+    public enum Type { Simple, Sliced, Filled }
 
     public string spriteName;
 

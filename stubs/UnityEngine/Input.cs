@@ -6,13 +6,11 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     // Escape is the Android back key.
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public struct Touch
     {
-        public int fingerId { get; internal set; }
         public Vector2 position { get; internal set; }
-        public Vector2 deltaPosition { get; internal set; }
         public TouchPhase phase { get; internal set; }
     }
 
@@ -23,8 +21,7 @@ namespace UnityEngine
 
         internal static void SetTouch(Vector2 pos, TouchPhase phase)
         {
-            Vector2 prev = touch.HasValue ? touch.Value.position : pos;
-            touch = new Touch { fingerId = 0, position = pos, deltaPosition = pos - prev, phase = phase };
+            touch = new Touch { position = pos, phase = phase };
         }
         internal static void BeginFrame()
         {
@@ -39,7 +36,6 @@ namespace UnityEngine
             Touch t = touch.Value;
             if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) { touch = null; return; }
             t.phase = TouchPhase.Stationary;
-            t.deltaPosition = Vector2.zero;
             touch = t;
         }
         internal static void Clear() { touch = null; pressed.Clear(); down.Clear(); up.Clear(); }
@@ -52,7 +48,6 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
     }
 

@@ -8,19 +8,13 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
         public float sqrMagnitude { get { return x * x + y * y; } }
-        public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
         public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-9f; }
         public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override bool Equals(object o) { return o is Vector2 v && x == v.x && y == v.y; }
         public override int GetHashCode() { return HashCode.Combine(x, y); }
         public override string ToString() { return "(" + Fmt.F(x) + ", " + Fmt.F(y) + ")"; }
@@ -44,9 +38,7 @@ namespace UnityEngine
         public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-9f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
@@ -173,7 +165,6 @@ namespace UnityEngine
     {
         internal static System.Random rng = int.TryParse(Environment.GetEnvironmentVariable("GAME_SEED"), out int s) ? new System.Random(s) : new System.Random();
         public static void InitState(int seed) { rng = new System.Random(seed); }
-        public static float value { get { return (float)rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return min < max ? rng.Next(min, max) : min > max ? max + 1 + rng.Next(min - max) : min; }
     }

@@ -110,23 +110,13 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
-        public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
+        public Material(Shader shader) { name = shader == null ? "" : shader.name; }
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 1f;
-        public static Camera main
-        {
-            get
-            {
-                foreach (Component c in Player.AllComponents(false))
-                    if (c is Camera cam && cam.enabled) return cam;
-                return null;
-            }
-        }
     }
 
     public class Renderer : Component { }
@@ -146,24 +136,18 @@ namespace UnityEngine
         public bool enableEmission { get; set; } = true;
         public bool playOnAwake { get; set; } = true;
         bool playing;
-        double start, stop = double.NegativeInfinity;
+        double start;
 
         internal override void Activated() { if (playOnAwake) Play(false); }
-        public void Play() { Play(true); }
         public void Play(bool withChildren)
         {
             foreach (ParticleSystem p in Systems(withChildren)) { p.playing = true; p.start = Player.time; }
         }
-        public void Stop()
-        {
-            foreach (ParticleSystem p in Systems(true)) if (p.playing) { p.playing = false; p.stop = Player.time; }
-        }
-        public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren)
         {
             foreach (ParticleSystem p in Systems(withChildren))
             {
-                double end = p.playing ? (p.loop && p.enableEmission ? double.PositiveInfinity : p.start + p.duration) : p.stop;
+                double end = p.playing ? (p.loop && p.enableEmission ? double.PositiveInfinity : p.start + p.duration) : double.NegativeInfinity;
                 if (Player.time < end + p.startLifetime) return true;
             }
             return false;

@@ -31,7 +31,6 @@ namespace UnityEngine
         public override int GetHashCode() { return id; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
-        public static implicit operator bool(Object o) { return !IsNull(o); }
         public static bool operator ==(Object a, Object b)
         {
             bool an = IsNull(a), bn = IsNull(b);
@@ -42,8 +41,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Player.QueueDestroy(obj, t); }
 
-        public static Object Instantiate(Object original) { return Player.Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Player.Clone(original, position, rotation); }
+        public static Object Instantiate(Object original) { return Player.Clone(original); }
 
         internal Object CloneShallow() { Object o = (Object)MemberwiseClone(); o.id = ++nextId; return o; }
     }
@@ -197,23 +195,9 @@ namespace UnityEngine
         public override string name { get { return go == null ? base.name : go.name; } set { if (go == null) base.name = value; else go.name = value; } }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return go.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -240,14 +224,7 @@ namespace UnityEngine
         internal Action updateFn, lateUpdateFn;
         internal bool fnsBound;
 
-        public static void print(object message) { Debug.Log(message); }
-
-        public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Player.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Player.invokes.RemoveAll(i => i.owner == this); }
-        public void CancelInvoke(string methodName) { Player.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-        public bool IsInvoking() { return Player.invokes.Exists(i => i.owner == this); }
-        public bool IsInvoking(string methodName) { return Player.invokes.Exists(i => i.owner == this && i.method == methodName); }
+        public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -258,10 +235,6 @@ namespace UnityEngine
             object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
             return Player.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
         }
-        public void StopCoroutine(string methodName) { Player.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Player.StopCoroutines(c => c.owner == this && c.root == routine); }
-        public void StopCoroutine(Coroutine routine) { Player.StopCoroutines(c => c == routine); }
-        public void StopAllCoroutines() { Player.StopCoroutines(c => c.owner == this); }
     }
 
     public class Transform : Component, IEnumerable
@@ -326,7 +299,6 @@ namespace UnityEngine
 
         // Setting parent keeps the world position, rotation and scale, as in Unity.
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentT) return;
@@ -348,7 +320,6 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public void DetachChildren() { foreach (Transform c in new List<Transform>(children)) c.SetParent(null, true); }
 
         // Finds a descendant by a '/'-separated path of child names (inactive children too).
         public Transform Find(string n)

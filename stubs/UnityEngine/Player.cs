@@ -17,7 +17,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string methodName;
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
@@ -28,7 +27,7 @@ namespace UnityEngine
 
     public static class Player
     {
-        internal class InvokeEntry { public MonoBehaviour owner; public string method; public double at; public float rate; }
+        internal class InvokeEntry { public MonoBehaviour owner; public string method; public double at; }
         class Pending { public Object obj; public double at; }
 
         public static string DataFolder = Env("GAME_DATA_DIR", "./gamedata");
@@ -38,7 +37,6 @@ namespace UnityEngine
         public static List<Exception> Exceptions = new List<Exception>();
         public static TextWriter Log = Console.Out;
         public static List<string> AudioLog = new List<string>();
-        public static bool QuitRequested;
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -134,7 +132,7 @@ namespace UnityEngine
             foreach (GameObject g in Roots) if (!g.destroyed) DestroyNow(g);
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); pending.Clear(); nextFrame.Clear();
-            Exceptions.Clear(); AudioLog.Clear(); QuitRequested = false;
+            Exceptions.Clear(); AudioLog.Clear();
             time = realTime = 0; frameCount = 0; Time.timeScale = 1f;
             Input.Clear();
             PlayerPrefs.data = null;
@@ -227,7 +225,7 @@ namespace UnityEngine
         }
 
         // ---- instantiate ----
-        internal static Object Clone(Object orig, Vector3? pos, Quaternion? rot)
+        internal static Object Clone(Object orig)
         {
             if (!(orig is GameObject) && !(orig is Component)) { return orig.CloneShallow(); }
             GameObject src = orig is GameObject og ? og : ((Component)orig).go;
@@ -237,8 +235,6 @@ namespace UnityEngine
             Transform ct = copy.transform;
             ct.localPosition = src.transform.position;
             ct.localRotation = src.transform.rotation;
-            if (pos.HasValue) ct.position = pos.Value;
-            if (rot.HasValue) ct.rotation = rot.Value;
             foreach (KeyValuePair<Object, Object> kv in map)
                 if (kv.Value is Component c && !(c is Transform)) Remap(c, map);
             if (copy.activeInHierarchy) Propagate(copy, true);
@@ -369,17 +365,17 @@ namespace UnityEngine
         }
 
         // ---- invoke ----
-        internal static void AddInvoke(MonoBehaviour b, string m, float t, float rate)
+        internal static void AddInvoke(MonoBehaviour b, string m, float t)
         {
-            invokes.Add(new InvokeEntry { owner = b, method = m, at = time + t, rate = rate });
+            invokes.Add(new InvokeEntry { owner = b, method = m, at = time + t });
         }
         static void RunInvokes()
         {
             foreach (InvokeEntry i in invokes.ToArray())
             {
                 if (i.at > time + 1e-6 || !invokes.Contains(i)) continue;
-                if (i.rate > 0) i.at += Math.Max(i.rate, FrameTime / 2); else invokes.Remove(i);
-                if (i.owner.destroyed) { invokes.Remove(i); continue; }
+                invokes.Remove(i);
+                if (i.owner.destroyed) continue;
                 if (!Call(i.owner, i.method, null)) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
             }
         }
@@ -393,7 +389,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { owner = b, root = e, methodName = name };
+            Coroutine co = new Coroutine { owner = b, methodName = name };
             co.stack.Push(e);
             coroutines.Add(co);
             Step(co);

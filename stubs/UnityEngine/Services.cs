@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Player.Log.WriteLine(message); }
-        public static void LogWarning(object message) { Player.Log.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Player.Log.WriteLine("Error: " + message); }
     }
 
@@ -17,12 +16,6 @@ namespace UnityEngine
     {
         public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) { Player.Log.WriteLine("OpenURL " + url); }
-        public static void Quit()
-        {
-            PlayerPrefs.Save();
-            Player.QuitRequested = true;
-            Player.Log.WriteLine("Quit");
-        }
     }
 
     public static class PlayerPrefs
@@ -40,31 +33,23 @@ namespace UnityEngine
                 {
                     var stored = JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(FilePath));
                     foreach (var kv in stored)
-                        data[kv.Key] = kv.Value[0] == "int" ? int.Parse(kv.Value[1])
-                            : kv.Value[0] == "float" ? float.Parse(kv.Value[1], Fmt.Inv) : (object)kv.Value[1];
+                        data[kv.Key] = kv.Value[0] == "int" ? int.Parse(kv.Value[1]) : (object)kv.Value[1];
                 }
                 return data;
             }
         }
 
         public static void SetInt(string key, int value) { Data[key] = value; }
-        public static void SetFloat(string key, float value) { Data[key] = value; }
         public static void SetString(string key, string value) { Data[key] = value ?? ""; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static bool HasKey(string key) { return Data.ContainsKey(key); }
-        public static void DeleteKey(string key) { Data.Remove(key); }
-        public static void DeleteAll() { Data.Clear(); }
         public static void Save()
         {
             var stored = new Dictionary<string, string[]>();
             foreach (var kv in Data)
-                stored[kv.Key] = kv.Value is int i ? new[] { "int", i.ToString(Fmt.Inv) }
-                    : kv.Value is float f ? new[] { "float", f.ToString("R", Fmt.Inv) } : new[] { "string", (string)kv.Value };
+                stored[kv.Key] = kv.Value is int i ? new[] { "int", i.ToString(Fmt.Inv) } : new[] { "string", (string)kv.Value };
             Directory.CreateDirectory(Player.DataFolder);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(stored, new JsonSerializerOptions { WriteIndented = true }));
         }
@@ -92,11 +77,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        // Loading a scene here destroys every root; the host then builds the new scene.
-        public static void LoadScene(string sceneName)
-        {
-            Player.Log.WriteLine("LoadScene " + sceneName);
-            foreach (GameObject g in Player.Roots) Object.Destroy(g);
-        }
+        // The game only names this namespace (GameEngine's using); it loads no scene.
     }
 }

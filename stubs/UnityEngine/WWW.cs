@@ -55,7 +55,6 @@ namespace UnityEngine
         // Coroutines waiting on this request block the frame until it ends, so runs do not depend on timing.
         internal void Wait() { if (!_done) task.Wait(TimeSpan.FromSeconds(15)); }
 
-        public bool isDone { get { return _done; } }
         public string error { get { return _done ? _error : null; } }
         public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
