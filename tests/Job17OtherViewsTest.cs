@@ -39,7 +39,7 @@ public class Job17OtherViewsTest : GameTest
         Directory.CreateDirectory(DataFolder);
         File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), "{\"HighestStageRecord\":[\"int\",\"5\"],\"StageLockRecord6\":[\"int\",\"0\"]}");
         string banner = "; show " + Cam + "MessageWindow";
-        string output = Start(string.Format(Play, 6) + "; frames 300" + banner + "; swipe 1 4 down; frames 60" + banner);
+        string output = Start(string.Format(Play, 6) + "; frames 300" + banner + "; swipe 2 5 right; frames 60" + banner);
         Assert.Contains("MessageWindow\n  trainingImageWindowExPrefab(Clone)\n    icon [sprite ChainTraining1]\n    message [label \"匹配封住的宝石可以让它解封！\"]", output);
         Assert.EndsWith("MessageWindow", output.TrimEnd());
     }

@@ -127,12 +127,6 @@ namespace UnityEngine
             return r.ToArray();
         }
         public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
-        public Component GetComponentInChildren(Type type)
-        {
-            Component[] all = GetComponentsInChildren(type, false);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
         public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
@@ -150,7 +144,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
         static T[] Cast<T>(Component[] a) { T[] r = new T[a.Length]; for (int i = 0; i < a.Length; i++) r[i] = (T)(object)a[i]; return r; }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -158,9 +151,6 @@ namespace UnityEngine
             if (!Player.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
             bool any = false;
@@ -200,23 +190,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
-    public class Behaviour : Component
-    {
-        internal bool enabledFlag = true;
-        public bool enabled
-        {
-            get { return enabledFlag; }
-            set
-            {
-                if (enabledFlag == value) return;
-                enabledFlag = value;
-                if (this is MonoBehaviour mb && go != null && go.activeInHierarchy && mb.awoken)
-                {
-                    if (value) Player.Enable(mb); else Player.Disable(mb);
-                }
-            }
-        }
-    }
+    public class Behaviour : Component { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -224,7 +198,6 @@ namespace UnityEngine
         internal Action updateFn, lateUpdateFn;
         internal bool fnsBound;
 
-        public void Invoke(string methodName, float time) { Player.AddInvoke(this, methodName, time); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -282,7 +255,6 @@ namespace UnityEngine
             if (relativeTo == Space.Self) lrot = lrot * Quaternion.AngleAxis(angle, axis);
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
-        public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);

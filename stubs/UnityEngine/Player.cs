@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's player: the headless frame loop with script lifecycle, Instantiate/Destroy, coroutines and Invoke.
+// Stands in for the Unity engine's player: the headless frame loop with script lifecycle, Instantiate/Destroy, coroutines.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,7 +27,6 @@ namespace UnityEngine
 
     public static class Player
     {
-        internal class InvokeEntry { public MonoBehaviour owner; public string method; public double at; }
         class Pending { public Object obj; public double at; }
 
         public static string DataFolder = Env("GAME_DATA_DIR", "./gamedata");
@@ -40,11 +39,10 @@ namespace UnityEngine
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        internal static List<InvokeEntry> invokes = new List<InvokeEntry>();
         internal static List<Coroutine> coroutines = new List<Coroutine>();
         static List<Pending> pending = new List<Pending>();
         static List<Action> nextFrame = new List<Action>();
-        internal static double time, realTime;
+        internal static double time;
         internal static int frameCount;
         static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
@@ -93,7 +91,6 @@ namespace UnityEngine
                 MonoBehaviour b = behaviours[i];
                 if (b.started && b.on && !b.destroyed) { Bind(b); if (b.updateFn != null) Run(b, "Update", b.updateFn); }
             }
-            RunInvokes();
             RunCoroutines(false);
             n = behaviours.Count;
             for (int i = 0; i < n; i++)
@@ -113,7 +110,6 @@ namespace UnityEngine
             objects.RemoveAll(g => g.destroyed);
             Input.EndFrame();
             time += FrameTime * Time.timeScale;
-            realTime += FrameTime;
             frameCount++;
         }
 
@@ -131,9 +127,9 @@ namespace UnityEngine
         {
             foreach (GameObject g in Roots) if (!g.destroyed) DestroyNow(g);
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-            objects.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); pending.Clear(); nextFrame.Clear();
+            objects.Clear(); behaviours.Clear(); coroutines.Clear(); pending.Clear(); nextFrame.Clear();
             Exceptions.Clear(); AudioLog.Clear();
-            time = realTime = 0; frameCount = 0; Time.timeScale = 1f;
+            time = 0; frameCount = 0; Time.timeScale = 1f;
             Input.Clear();
             PlayerPrefs.data = null;
         }
@@ -148,7 +144,7 @@ namespace UnityEngine
         static void Awake(MonoBehaviour b) { if (b.awoken) return; b.awoken = true; CallIf(b, "Awake"); }
         internal static void Enable(MonoBehaviour b)
         {
-            if (b.on || !b.enabledFlag || b.destroyed) return;
+            if (b.on || b.destroyed) return;
             b.on = true;
             CallIf(b, "OnEnable");
         }
@@ -176,12 +172,6 @@ namespace UnityEngine
         {
             yield return t;
             foreach (Transform c in t.children.ToArray()) foreach (Transform d in Subtree(c)) yield return d;
-        }
-        internal static IEnumerable<Component> AllComponents(bool includeInactive)
-        {
-            foreach (GameObject g in objects.ToArray())
-                if (!g.destroyed && (includeInactive ? !g.transform.root.go.prefab : g.activeInHierarchy))
-                    foreach (Component c in g.components.ToArray()) if (!c.destroyed) yield return c;
         }
 
         // ---- destroy ----
@@ -221,7 +211,6 @@ namespace UnityEngine
                 c.go.components.Remove(c);
             }
             else o.destroyed = true;
-            invokes.RemoveAll(i => i.owner.destroyed);
         }
 
         // ---- instantiate ----
@@ -364,22 +353,6 @@ namespace UnityEngine
             return any;
         }
 
-        // ---- invoke ----
-        internal static void AddInvoke(MonoBehaviour b, string m, float t)
-        {
-            invokes.Add(new InvokeEntry { owner = b, method = m, at = time + t });
-        }
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry i in invokes.ToArray())
-            {
-                if (i.at > time + 1e-6 || !invokes.Contains(i)) continue;
-                invokes.Remove(i);
-                if (i.owner.destroyed) continue;
-                if (!Call(i.owner, i.method, null)) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
-            }
-        }
-
         // ---- coroutines ----
         internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator e, string name)
         {
@@ -446,8 +419,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Player.FrameTime * timeScale; } }
-        public static float time { get { return (float)Player.time; } }
-        public static float realtimeSinceStartup { get { return (float)Player.realTime; } }
         public static int frameCount { get { return Player.frameCount; } }
         public static float timeScale = 1f;
     }
