@@ -289,7 +289,6 @@ namespace UnityEngine
             }
             if (go.activeInHierarchy != was) Player.Propagate(go, !was);
         }
-        public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
