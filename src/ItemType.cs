@@ -71,12 +71,6 @@ public static class ItemType
 	public const int BALL = 745;
 	public const int Hat = 752;
 	public const int EGGY = 763;
-	public const int BACKGROUND_BLOCK_EGG_1 = 780;
-	public const int BACKGROUND_BUG_CHAIN_1 = 781;
-	public const int BACKGROUND_BUG_CHAIN_2 = 782;
-	public const int BACKGROUND_BUG_CHAIN_3 = 783;
-	public const int BACKGROUND_BUG_CHAIN_4 = 784;
-	public const int BACKGROUND_BUG_CHAIN_5 = 785;
 	public const int BLOCK_ICE = 787;
 	public const int GOLD = 789;
 	public const int BIRD2 = 797;
@@ -92,4 +86,10 @@ public static class ItemType
 	public const int COCONUTGHOST = 947;
 	public const int TwoLight = 947;
 	public const int DRIFTING_BOTTLE = 960;
+	public const int BACKGROUND_BLOCK_EGG_1 = 966;
+	public const int BACKGROUND_BUG_CHAIN_1 = 967;
+	public const int BACKGROUND_BUG_CHAIN_2 = 968;
+	public const int BACKGROUND_BUG_CHAIN_3 = 969;
+	public const int BACKGROUND_BUG_CHAIN_4 = 970;
+	public const int BACKGROUND_BUG_CHAIN_5 = 971;
 }

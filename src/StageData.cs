@@ -517,7 +517,7 @@ public class StageData
 
 	public int GetChainedTarget()
 	{
-		return Target("chained", c => In(c, 66, 85) || In(c, 211, 215) || In(c, 217, 600) || In(c, 781, 785) || In(c, 938, 942));
+		return Target("chained", c => In(c, 66, 85) || In(c, 211, 215) || In(c, 217, 600) || In(c, 967, 971) || In(c, 938, 942));
 	}
 
 	public int GetCloudWallTarget()
