@@ -16,7 +16,7 @@ public static class Program
         Scene.Build();
         string line;
         while ((line = Console.ReadLine()) != null)
-            if (!Commands.Run(line, Console.Out)) break;
+            if (!Commands.Run(line, Console.Out) || Player.Quitting) break;
         PlayerPrefs.Save();   // as the player does when the application quits
         if (Environment.GetEnvironmentVariable("GAME_DATA_SERVER") == "1") DataServer.Stop();
         return 0;

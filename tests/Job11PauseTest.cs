@@ -1,9 +1,11 @@
+using UnityEngine;
 using Xunit;
 
 public class Job11PauseTest : GameTest
 {
     const string Window = "UI Root/Camera/MessageWindow";
     const string Pause = Window + "/pauseWindowPrefab(Clone)";
+    const string Message = Window + "/messageWindowPrefab(Clone)";
 
     void Enter()
     {
@@ -25,9 +27,10 @@ public class Job11PauseTest : GameTest
 
         Run("pause; frames 30; click " + Pause + "/BackButton");
         Assert.Contains("Message-Label [label \"你确定要放弃本局吗？\"]", Run("show " + Window));
-        Run("key escape");
+        Run("click " + Message + "/NoButton; frames 30");
         Assert.False(MessageWindow.GetInstance().IsMessageWindowOn());
         Assert.NotNull(Commands.Find(Pause));
+        Assert.Equal(24, StageManager.GetInstance().StageMoves);
 
         int corns = UserManager.GetInstance().Corns;
         Run("click " + Pause + "/RestartButton; frames 150");
@@ -36,6 +39,19 @@ public class Job11PauseTest : GameTest
         Assert.Equal(25, StageManager.GetInstance().StageMoves);
         Assert.False(GameEngine.GetInstance().IsGamePause());
         Assert.Equal(UIManager.VIEW_GAME, UIManager.GetInstance().CurrentView());
+    }
+
+    [Fact]
+    public void GiveUpThroughYesLandsOnTheMapWithNoLifeUsed()
+    {
+        Enter();
+        Run("key escape; frames 30; click " + Pause + "/BackButton; click " + Message + "/YesButton; frames 60");
+        Assert.Equal(UIManager.VIEW_MAP, UIManager.GetInstance().CurrentView());
+        Assert.True(Commands.Find("UI Root/Camera/MapView").activeInHierarchy);
+        Assert.False(Commands.Find("UI Root/Camera/GameView").activeInHierarchy);
+        Assert.Empty(Commands.Find("GameEngine").GetComponentsInChildren(typeof(GameCube)));
+        Assert.Null(Commands.Find(Pause));
+        Assert.Equal(5, LifeManager.GetInstance().CurrentLives);
     }
 
     [Fact]
@@ -58,5 +74,7 @@ public class Job11PauseTest : GameTest
         Assert.False(MessageWindow.GetInstance().IsMessageWindowOn());
         Run("key escape");
         Assert.True(MessageWindow.GetInstance().IsMessageWindowOn());
+        Run("click " + Message + "/YesButton");
+        Assert.True(Player.Quitting);
     }
 }

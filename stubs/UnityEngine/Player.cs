@@ -36,6 +36,7 @@ namespace UnityEngine
         public static List<Exception> Exceptions = new List<Exception>();
         public static TextWriter Log = Console.Out;
         public static List<string> AudioLog = new List<string>();
+        public static bool Quitting;
 
         internal static List<GameObject> objects = new List<GameObject>();
         internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -67,7 +68,7 @@ namespace UnityEngine
         // Seeds UnityEngine.Random (also read from env GAME_SEED at start) so runs repeat.
         public static void Seed(int seed) { Random.InitState(seed); }
 
-        public static void RunFrames(int n) { for (int i = 0; i < n; i++) Frame(); }
+        public static void RunFrames(int n) { for (int i = 0; i < n && !Quitting; i++) Frame(); }
 
         public static void Frame()
         {
@@ -129,7 +130,7 @@ namespace UnityEngine
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); pending.Clear(); nextFrame.Clear();
             Exceptions.Clear(); AudioLog.Clear();
-            time = 0; frameCount = 0; Time.timeScale = 1f;
+            time = 0; frameCount = 0; Time.timeScale = 1f; Quitting = false;
             Input.Clear();
             PlayerPrefs.data = null;
         }

@@ -16,6 +16,8 @@ namespace UnityEngine
     {
         public static int targetFrameRate { get; set; } = -1;
         public static void OpenURL(string url) { Player.Log.WriteLine("OpenURL " + url); }
+        // The player ends after this frame; the start stops reading commands.
+        public static void Quit() { Player.Log.WriteLine("Application Quit"); Player.Quitting = true; }
     }
 
     public static class PlayerPrefs
