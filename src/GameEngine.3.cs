@@ -14,6 +14,7 @@ public partial class GameEngine : MonoBehaviour
     IEnumerator ShowVictoryDialogCo()
     {
         _victoryDialogAniming = true;
+        victoryAnimingFlag = true;
 
         float magicX = _powerPanel.transform.localPosition.x - 320f;
         float magicY = _powerPanel.transform.localPosition.y - 360f;

@@ -1007,7 +1007,7 @@ public partial class GameEngine : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The request is dropped when an end is already pending, cubes are moving, the lose animation
+	/// The request is dropped when an end is already pending, cubes are moving, the lose or victory animation
 	/// is running, or gather bullets are in flight. The caller has to ask again later. Once
 	/// accepted, play stops and the pending frame count restarts.
 	/// </summary>
@@ -1019,7 +1019,7 @@ public partial class GameEngine : MonoBehaviour
 		if( HaveMovingCubes() )
 			return;
 		
-		if( _loseAnimingFlag )
+		if( _loseAnimingFlag || victoryAnimingFlag )
 		{
 			return;
 		}

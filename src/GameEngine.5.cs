@@ -302,6 +302,7 @@ public partial class GameEngine : MonoBehaviour {
 		
 		_gamePlaying = true;
         _gamePendingV = false;
+        victoryAnimingFlag = false;
 		
 		// Stage data is reloaded first, because the type count, diamond target and layout read
 		// below all come from it.

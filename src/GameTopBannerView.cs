@@ -62,12 +62,12 @@ public class GameTopBannerView : MonoBehaviour {
 		(targetMovesObj.GetComponent(typeof(UILabel)) as UILabel).text = StageManager.GetInstance().StageMoves.ToString();
 	}
 	
-	/// <summary> Each enabled slot shows its kind and how many are still to gather. </summary>
+	/// <summary> On a gather stage, each enabled slot shows its kind and how many are still to gather. </summary>
 	public void UpdateTargetObj()
 	{
 		for (int i = 1; i <= 4; i++) {
 			GameObject slot = _gatherFruits[i - 1];
-			if (!StageManager.GetInstance().GatherTargetEnable(i)) {
+			if (StageManager.GetInstance().StageMode != StageManager.STAGE_MODE_GATHER || !StageManager.GetInstance().GatherTargetEnable(i)) {
 				slot.SetActive(false);
 				continue;
 			}

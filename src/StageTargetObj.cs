@@ -29,7 +29,7 @@ public class StageTargetObj : MonoBehaviour {
 		
 		for (int i = 1; i <= 4; i++) {
 			UISprite target = _targets[i - 1];
-			target.gameObject.SetActive(StageManager.GetInstance().GatherTargetEnable(i));
+			target.gameObject.SetActive(StageManager.GetInstance().StageMode == StageManager.STAGE_MODE_GATHER && StageManager.GetInstance().GatherTargetEnable(i));
 			target.spriteName = "Cube" + StageManager.GetInstance().GetGatherType(i);
 			UILabel label = target.transform.FindChild("Label").GetComponent(typeof(UILabel)) as UILabel;
 			label.text = StageManager.GetInstance().GetGatherTarget(i).ToString();

@@ -49,6 +49,45 @@ public class Job09PlayLevelTest : GameTest
     }
 
     [Fact]
+    public void AWinOnTheLastMoveEndsInOneVictoryAndNoLoss()
+    {
+        Saved(2);
+        Build();
+        Run("frames 5; click " + Stages + "3; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 200");
+        typeof(StageManager).GetField("_gatherNum1", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(StageManager.GetInstance(), 18);
+        typeof(StageManager).GetField("_gatherNum2", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(StageManager.GetInstance(), 17);
+        StageManager.GetInstance().StageMoves = 1;   // stage 3: 18 tiles of colour 1 and 18 of colour 2
+        int from = Out.ToString().Length;
+        (int x, int y) = Swap(true, 2);
+        Run("swipe " + x + " " + y + " right; frames 3000");
+        string log = Out.ToString().Substring(from);
+        Assert.Equal(1, log.Split("AUDIO play se15\n").Length - 1);   // the victory animation's sound
+        Assert.DoesNotContain("GameLosePending", log);
+        Assert.Equal(5, LifeManager.GetInstance().CurrentLives);
+        Assert.Null(Commands.Find(Failed));
+        Assert.Equal(UIManager.VIEW_MAP, UIManager.GetInstance().CurrentView());
+        Assert.False(StageManager.StageLocked(4));
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
+    public void AStageOfAnotherModeShowsNoGatherTarget()
+    {
+        Saved(15);
+        Build();
+        Run("frames 5; click " + Stages + "10; frames 30");
+        Assert.Contains("Target1 [sprite", Run("show UI Root/Camera/MapView/StageView"));
+        int from = Out.ToString().Length;
+        Run("click UI Root/Camera/MapView/StageView/CloseButton; frames 30; click " + Stages + "16; frames 30; show UI Root/Camera/MapView/StageView");
+        Run("click UI Root/Camera/MapView/StageView/PlayButton; frames 150; show UI Root/Camera/GameView/TopBanner");
+        string shown = Out.ToString().Substring(from);
+        Assert.Contains("StageLabel [label \"Level 16\"]", shown);
+        Assert.DoesNotContain("Target1", shown);
+        Assert.Contains("MovesLabel", shown);
+        Assert.DoesNotContain("GatherFruit", shown);
+    }
+
+    [Fact]
     public void OutOfMovesTheStageFailsAndContinueCostsCorns()
     {
         Saved(16);
@@ -104,22 +143,29 @@ public class Job09PlayLevelTest : GameTest
         Build();
         Run("frames 5; click " + Stages + "3; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 200");
         var b = Board();
+        (int x, int y) = Swap(line);
+        int from = Out.ToString().Length;
+        string sounds = Run("swipe " + x + " " + y + " right; frames 60").Substring(from);
+        Assert.Equal(line ? 1 : 2, sounds.Split("AUDIO play se10\n").Length - 1);   // the swap, and the swap back
+        Assert.Equal(line ? 24 : 25, StageManager.GetInstance().StageMoves);
+        Assert.Equal(line, GameView.GetInstance().Score > 0);
+        if (!line) Assert.Equal(b, Board());
+    }
+
+    /// <summary>A cell whose swap with its right neighbour makes a line (of the type, if given) or doesn't.</summary>
+    static (int, int) Swap(bool line, int type = 0)
+    {
+        var b = Board();
         foreach (var ((x, y), t) in b)
         {
             if (t < 1 || t > 6 || !b.TryGetValue((x, y + 1), out int u) || u < 1 || u > 6 || u == t) continue;
             b[(x, y)] = u; b[(x, y + 1)] = t;
-            bool makes = InLine(b, x, y) || InLine(b, x, y + 1);
+            bool makes = InLine(b, x, y) && (type == 0 || u == type) || InLine(b, x, y + 1) && (type == 0 || t == type);
             b[(x, y)] = t; b[(x, y + 1)] = u;
-            if (makes != line) continue;
-            int from = Out.ToString().Length;
-            string sounds = Run("swipe " + x + " " + y + " right; frames 60").Substring(from);
-            Assert.Equal(line ? 1 : 2, sounds.Split("AUDIO play se10\n").Length - 1);   // the swap, and the swap back
-            Assert.Equal(line ? 24 : 25, StageManager.GetInstance().StageMoves);
-            Assert.Equal(line, GameView.GetInstance().Score > 0);
-            if (!line) Assert.Equal(b, Board());
-            return;
+            if (makes == line) return (x, y);
         }
         Assert.Fail("no such swap on the board");
+        return (0, 0);
     }
 
     [Fact]
