@@ -66,8 +66,8 @@ public class LifeManager : MonoBehaviour {
 		m = (int)currentTime.Subtract(lastLifeTime).TotalMinutes;
 		s = ((int)(currentTime.Subtract(lastLifeTime).TotalSeconds)) % LIFE_GROW_TIME_MINUTE;
 		
-		m = LIFE_GROW_TIME_MINUTE - m - 1; 
-		s = LIFE_GROW_TIME_MINUTE - s; 
+		m = LIFE_GROW_TIME_MINUTE - m - (s > 0 ? 1 : 0); 
+		s = (LIFE_GROW_TIME_MINUTE - s) % LIFE_GROW_TIME_MINUTE; 
 	}
 	
 	public string GetTimeSinceLastGame()
@@ -80,7 +80,7 @@ public class LifeManager : MonoBehaviour {
 		int m = (int)currentTime.Subtract(lastLifeTime).TotalMinutes;
 		int s = ((int)(currentTime.Subtract(lastLifeTime).TotalSeconds)) % LIFE_GROW_TIME_MINUTE;
 		
-		return (LIFE_GROW_TIME_MINUTE - m - 1).ToString("00") +":"+ (LIFE_GROW_TIME_MINUTE - s).ToString("00");
+		return (LIFE_GROW_TIME_MINUTE - m - (s > 0 ? 1 : 0)).ToString("00") +":"+ ((LIFE_GROW_TIME_MINUTE - s) % LIFE_GROW_TIME_MINUTE).ToString("00");
 	}
 	
 	public bool LifeFull
@@ -202,6 +202,8 @@ public class LifeManager : MonoBehaviour {
 					if (currentLives > maxLivesCount) {
 						currentLives = maxLivesCount;	
 					}
+					UnityEngine.PlayerPrefs.SetInt(LIFE_COUNT_RECORD, currentLives);
+					UnityEngine.PlayerPrefs.Save();
 				}
 			}
 		}

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,30 @@ public class Job10BoostersTest : GameTest
         Assert.All(row, go => Assert.True(go == null));
         Assert.Equal("2", (Commands.Find(Banner + "Prop2/Label").GetComponent(typeof(UILabel)) as UILabel).text);
         Assert.DoesNotContain("Exception", Out.ToString());
+    }
+
+    [Fact]
+    public void TheClockAddsSixtySecondsOnTheTapAndWithNoneLeftOpensItsDescription()
+    {
+        Build();
+        Run(EnterStage1 + "; swipe 3 3 down; frames 90");
+        FieldInfo start = typeof(GameEngine).GetField("_gameStartTime", BindingFlags.Instance | BindingFlags.NonPublic);
+        System.DateTime before = System.DateTime.Now.AddSeconds(-100);   // 100 s of the round played
+        start.SetValue(GameEngine.GetInstance(), before);
+        Run("click " + Banner + "Prop4; frames 60");
+        Assert.Equal(before.AddSeconds(60), start.GetValue(GameEngine.GetInstance()));
+        Assert.Equal("2", (Commands.Find(Banner + "Prop4/Label").GetComponent(typeof(UILabel)) as UILabel).text);
+        Run("click " + Banner + "Prop4; frames 60; click " + Banner + "Prop4; frames 60; click " + Banner + "Prop4; frames 30");
+        Assert.Equal(0, PackageManager.GetInstance().GetBoosterNum(PackageManager.BOOSTER_TIME));
+        Assert.NotNull(Commands.Find(Window + "boosterDescWindowPrefab(Clone)"));
+    }
+
+    [Fact]
+    public void ThePackageWindowHoldsEveryKind()
+    {
+        Build();
+        string shown = Run("frames 5; click UI Root/Camera/MapView/Bottom/PackageButton; frames 30; click " + Window + "packageWindowPrefab(Clone)/Item13; frames 30; show " + Window);
+        Assert.Contains("永久免费继续游戏", shown);
     }
 
     [Theory]

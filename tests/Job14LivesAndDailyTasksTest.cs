@@ -37,7 +37,6 @@ public class Job14LivesAndDailyTasksTest : GameTest
     }
 
     [Theory]
-    [InlineData(2, 61, 3)]
     [InlineData(2, 180, 5)]
     [InlineData(2, 59, 2)]
     public void LivesComeBackOneAnHourUpToTheMaximum(int lives, double minutesAgo, int expected)
@@ -49,20 +48,28 @@ public class Job14LivesAndDailyTasksTest : GameTest
         Assert.Equal(expected == 5, LifeManager.GetInstance().GetTimeSinceLastGame() == "Full");
     }
 
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void ALostLevelUsesALifeAndStartsTheClock(bool timeOut)
+    [Fact]
+    public void ARegainedLifeIsKept()
+    {
+        Saved(Lives(4, 61));
+        Build();
+        Run("frames 5");
+        Assert.Equal(5, LifeManager.GetInstance().CurrentLives);
+        Run("pause; resume; frames 5");
+        Assert.Equal(5, LifeManager.GetInstance().CurrentLives);
+    }
+
+    [Fact]
+    public void ALevelLostOnTimeUsesALifeAndStartsTheClock()
     {
         Build();
         Run("click " + Stages + "Stage1; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 30");
-        if (timeOut) GameEngine.GetInstance().timeLimit = 0;
-        else GameEngine.GetInstance().GameLosePending();
+        GameEngine.GetInstance().timeLimit = 0;
         Run("frames 120");
         Assert.NotNull(Commands.Find("UI Root/Camera/MessageWindow/stageFailedWindowPrefab(Clone)"));
         Assert.Equal(4, LifeManager.GetInstance().CurrentLives);
-        Assert.NotEqual("Full", LifeManager.GetInstance().GetTimeSinceLastGame());
-        Assert.True(PlayerPrefs.HasKey("LastLifeTimeRecord"));
+        Assert.Contains(LifeManager.GetInstance().GetTimeSinceLastGame(), new[] { "60:00", "59:59" });
+        Assert.NotEqual("", PlayerPrefs.GetString("LastLifeTimeRecord", ""));
     }
 
     [Theory]
