@@ -23,6 +23,7 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 	
 	private GameObject _window;
 	private Transform _items;
+	private InviteRewardButton _inviteRewardButton;
 	private int _stage = 1;
 	private int _builtFrame;
 	
@@ -37,12 +38,22 @@ public class FacebookLeaderboardPannel : MonoBehaviour {
 		_instance = this;
 		_window = transform.FindChild("Window").gameObject;
 		_items = _window.transform.FindChild("Items");
+		_inviteRewardButton = _window.transform.FindChild("InviteRewardButton").GetComponent(typeof(InviteRewardButton)) as InviteRewardButton;
 		_window.SetActive(false);
 	}
 	
 	void LateUpdate()
 	{
-		if (_loadedIds.Count == 0 || Time.frameCount <= _builtFrame) {
+		if (Time.frameCount <= _builtFrame) {
+			return;
+		}
+		
+		//the invite reward button, started with the rows, is enabled until the day's reward
+		if (_window.activeSelf) {
+			_inviteRewardButton.SetEnable(InviteEnabel);
+		}
+		
+		if (_loadedIds.Count == 0) {
 			return;
 		}
 		

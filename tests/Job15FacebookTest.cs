@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 public class Job15FacebookTest : GameTest
@@ -18,11 +21,27 @@ public class Job15FacebookTest : GameTest
         Assert.DoesNotContain("Bob", output);                      // Bob has not reached stage 1
         Assert.Contains("LoadFriendImgFromID  fid=201", output);
         Assert.Contains("FB AppRequest \"Come and play with me!\" to 201,202", output);
-        Assert.Contains("CornsLabel [label \"2500\"]\nFB AppRequest", output);   // 1000 + 1000 for the login + 500 once a day
+        Assert.Single(output.Split('\n'), l => l.StartsWith("FB AppRequest"));   // the button greys out after the day's reward
         Assert.EndsWith("CornsLabel [label \"2500\"]", output.Substring(0, output.IndexOf("Player-Obj")).TrimEnd());
         Assert.Contains("name [label \"Player\"]\n  icon [texture]\n  defaultIcon [sprite DefaultIcon alpha=0]", output);
         Assert.Contains("Message-Label [label \"URI=fb123://open?x=1\"]", output);
         Assert.DoesNotContain("Exception", output);
+    }
+
+    [Fact]
+    public void TheInviteRewardButtonIsGreyAfterTheDaysRewardAndEnabledOnANewDay()
+    {
+        Directory.CreateDirectory(DataFolder);
+        File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), "{\"InviteRewardDateRecord\":[\"string\",\"" + DateTime.Now.ToString("yyyyMMdd") + "\"]}");
+        Build();
+        string button = Board + "/Window/InviteRewardButton";
+        Run("frames 5; click UI Root/Camera/MapView/Map/MapPanel/AAATempO/Stage1; frames 30; click " + button + "; frames 5");
+        UISprite sprite = Commands.Find(button).GetComponent(typeof(UISprite)) as UISprite;
+        Assert.Equal(0.4f, sprite.color.r);
+        Assert.DoesNotContain("FB AppRequest", Out.ToString());
+        PlayerPrefs.SetString("InviteRewardDateRecord", DateTime.Now.AddDays(-1).ToString("yyyyMMdd"));
+        Run("frames 1");
+        Assert.Equal(1f, sprite.color.r);
     }
 
     [Fact]
