@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Switches between the full-screen views. Views are numbered as the callers use them: 1 map,
 /// 2 game, 4 about, 5 chart and shop, 10 more apps, 13 the map again (left from the about view).
-/// views[n] is the object of view n; showing a view hides every other view object.
+/// views[n] is the object of view n; showing a view hides every other view object, and a view
+/// whose object is the map's is the map.
 /// </summary>
 public class UIManager : MonoBehaviour {
 	public const int VIEW_MAP = 1;
@@ -56,7 +57,7 @@ public class UIManager : MonoBehaviour {
 			target.SetActive(true);
 		}
 		
-		_currentView = n;
+		_currentView = target != null && target == views[VIEW_MAP] ? VIEW_MAP : n;
 		
 		if (n == VIEW_GAME) {
 			MainView.GetInstance().HideStageViewIM();

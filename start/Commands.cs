@@ -7,6 +7,7 @@ using UnityEngine;
 public static class Commands
 {
     const float SWIPE_STEP = 12f;   // pixels a swipe moves per frame; three steps pass the 16-pixel threshold
+    const int DRAG_STEPS = 4;       // frames a drag takes
 
     /// <summary>Runs one command line; false when the line asks to quit.</summary>
     public static bool Run(string line, TextWriter output)
@@ -61,6 +62,24 @@ public static class Commands
                     UICamera.Press(cube, false);
                     Player.Frame();
                     Player.ClearTouch();
+                }
+                break;
+            case "drag":
+                {
+                    string rest = Rest(line);
+                    int sp = rest.LastIndexOf(' ');
+                    GameObject go = Find(rest.Substring(0, sp));
+                    float dy = float.Parse(rest.Substring(sp + 1), CultureInfo.InvariantCulture);
+                    if (go == null || !go.activeInHierarchy) { output.WriteLine("no active object " + rest.Substring(0, sp)); break; }
+                    UICamera.Press(go, true);
+                    Player.Frame();
+                    for (int i = 0; i < DRAG_STEPS; i++)
+                    {
+                        UICamera.Drag(go, new Vector2(0, dy / DRAG_STEPS));
+                        Player.Frame();
+                    }
+                    UICamera.Press(go, false);
+                    Player.Frame();
                 }
                 break;
             case "key":

@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 public class Job07StartOnMapTest : GameTest
@@ -25,5 +26,19 @@ public class Job07StartOnMapTest : GameTest
         Assert.Contains("stageBg [sprite StageStar3]", second);
         Assert.Contains("stageBg [sprite StageOn alpha=0.95]", second);
         Assert.Contains("process [label \"1/6\"]", second);
+    }
+
+    [Fact]
+    public void ADragOfTheMapBringsBackTheFirstStagesOnceManyAreWon()
+    {
+        string json = "\"HighestStageRecord\":[\"int\",\"15\"]";
+        for (int s = 1; s <= 15; s++) json += ",\"StarLockRecord" + s + "\":[\"int\",\"1\"],\"StageLockRecord" + (s + 1) + "\":[\"int\",\"0\"]";
+        Directory.CreateDirectory(DataFolder);
+        File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), "{" + json + "}");
+        Build();
+        Run("frames 5");
+        Assert.False(Commands.Find(Map + "Stage1").activeInHierarchy);
+        Run("drag UI Root/Camera/MapView/Map/MapPanel 1400; click " + Map + "Stage1; frames 30");
+        Assert.Contains("StageLabel [label \"Level 1\"]", Run("show UI Root/Camera/MapView/StageView"));
     }
 }

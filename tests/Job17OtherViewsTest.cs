@@ -11,12 +11,14 @@ public class Job17OtherViewsTest : GameTest
     public void TheViewsOpenAndGoBackToTheMap()
     {
         string output = Start("frames 5; click " + Bottom + "AboutButton; show " + Cam + "AboutView; key escape; show " + Cam + "AboutView; show " + Bottom + "AboutButton"
+            + "; click " + Cam + "MapView/Map/MapPanel/AAATempO/Stage1; frames 30; show " + Cam + "MapView/StageView/StageLabel; click " + Cam + "MapView/StageView/CloseButton; frames 30"
             + "; click " + Bottom + "MoreAppButton; click " + Cam + "MoreAppsView/App3; click " + Cam + "MoreAppsView/BackButton"
             + "; click " + Bottom + "ChartButton; key escape; show " + Cam + "ShopView; click " + Cam + "ShopView/BackButton"
             + "; click " + Bottom + "ShopButton; click " + Cam + "ShopView/BackButton; show " + Cam + "ShopView"
             + "; click " + Bottom + "OptionsButton; click UI Root/Camera/MapView/Top/Chapter/OKButton; show " + Cam + "MessageWindow; show " + Bottom + "AboutButton");
         Assert.Contains("AboutView\n  AboutLabel [label \"About\"]", output);
         Assert.Contains("AboutView (inactive)\nAboutButton [sprite Button]", output);   // Escape goes to view 13, the map
+        Assert.Contains("StageLabel [label \"Level 1\"]", output);                      // where stages open
         Assert.Contains("OpenURL itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewSoftware?id=639101756", output);
         Assert.Contains("ShopView\n  CoinsButton [sprite CoinsIcon]", output);   // Escape does nothing in view 5
         Assert.Contains("ShopView (inactive)\nMessageWindow\nAboutButton [sprite Button]", output);
