@@ -34,6 +34,16 @@ public abstract class GameTest : IDisposable
         return output;
     }
 
+    /// <summary>A saved game with stages 1..done won, so the map opens at stage done + 1.</summary>
+    protected void Saved(int done)
+    {
+        string json = "\"HighestStageRecord\":[\"int\",\"" + done + "\"]";
+        for (int s = 1; s <= done; s++)
+            json += ",\"StarLockRecord" + s + "\":[\"int\",\"1\"],\"StageLockRecord" + (s + 1) + "\":[\"int\",\"0\"]";
+        Directory.CreateDirectory(DataFolder);
+        File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), "{" + json + "}");
+    }
+
     /// <summary>Builds the start's scene in this process, on a fresh data folder, for tests that look at the game's state.</summary>
     protected void Build()
     {

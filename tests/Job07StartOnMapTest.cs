@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 public class Job07StartOnMapTest : GameTest
@@ -7,7 +6,7 @@ public class Job07StartOnMapTest : GameTest
     const string Shown = "show " + Map + "Stage1; show " + Map + "Stage2; show UI Root/Camera/MapView/Top";
 
     // Stage 1 won by hand with the seed the tests use: the training swipe first, then lines in the gold rows.
-    const string WinStage1 = "click " + Map + "Stage1; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 150; "
+    public const string WinStage1 = "click " + Map + "Stage1; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 150; "
         + "swipe 3 3 down; frames 210; swipe 1 2 up; frames 90; swipe 1 2 up; frames 90; swipe 1 2 up; frames 90; swipe 1 2 up; frames 90; "
         + "swipe 1 7 up; frames 90; swipe 1 7 up; frames 90; swipe 1 5 right; frames 3090";
 
@@ -31,10 +30,7 @@ public class Job07StartOnMapTest : GameTest
     [Fact]
     public void ADragOfTheMapBringsBackTheFirstStagesOnceManyAreWon()
     {
-        string json = "\"HighestStageRecord\":[\"int\",\"15\"]";
-        for (int s = 1; s <= 15; s++) json += ",\"StarLockRecord" + s + "\":[\"int\",\"1\"],\"StageLockRecord" + (s + 1) + "\":[\"int\",\"0\"]";
-        Directory.CreateDirectory(DataFolder);
-        File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), "{" + json + "}");
+        Saved(15);
         Build();
         Run("frames 5");
         Assert.False(Commands.Find(Map + "Stage1").activeInHierarchy);

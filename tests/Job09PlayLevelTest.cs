@@ -11,16 +11,6 @@ public class Job09PlayLevelTest : GameTest
     const string Failed = "UI Root/Camera/MessageWindow/stageFailedWindowPrefab(Clone)";
     static readonly string[] Dirs = { "", "left", "right", "up", "down" };   // the engine's hint directions 1..4
 
-    /// <summary>A saved game with stages 1..done won, so the map opens at stage done + 1.</summary>
-    void Saved(int done)
-    {
-        string json = "\"HighestStageRecord\":[\"int\",\"" + done + "\"]";
-        for (int s = 1; s <= done; s++)
-            json += ",\"StarLockRecord" + s + "\":[\"int\",\"1\"],\"StageLockRecord" + (s + 1) + "\":[\"int\",\"0\"]";
-        Directory.CreateDirectory(DataFolder);
-        File.WriteAllText(Path.Combine(DataFolder, "playerprefs.json"), "{" + json + "}");
-    }
-
     static int Engine(string field)
     {
         return (int)typeof(GameEngine).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(GameEngine.GetInstance());

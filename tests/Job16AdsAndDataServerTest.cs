@@ -1,5 +1,4 @@
 using System.IO;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -14,11 +13,8 @@ public class Job16AdsAndDataServerTest : GameTest
     [Fact]
     public void ARecordUploadedByOneRunIsSyncedByAnother()
     {
-        StringBuilder sweep = new StringBuilder(Login + Play);   // every swap of stage 1 until it is won
-        for (int r = 0; r < 2; r++)
-            for (int y = 1; y <= 7; y++)
-                for (int x = 0; x <= 8; x++) sweep.Append("; swipe " + x + " " + y + " right; frames 60; swipe " + x + " " + y + " up; frames 60");
-        string first = Start(sweep + "; frames 400", Server);
+        Start(Login, Server);   // the Facebook id is kept for the next start, which wins stage 1
+        string first = Start("frames 5; " + Job07StartOnMapTest.WinStage1 + "; frames 400", Server);
         Assert.Contains("DataServer POST succees", first);
         Assert.Contains("DataServer UploadLaunchEventCo  POST succees", first);
 

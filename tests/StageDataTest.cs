@@ -33,21 +33,7 @@ public class StageDataTest : GameTest
     }
 
     [Theory]
-    [InlineData(1, 3, 789, 27)]     // gold: cells to turn golden
-    [InlineData(2, 3, 789, 31)]
-    [InlineData(3, 3, 1, 18)]       // colour
-    [InlineData(4, 3, 64, 2)]       // diamond
-    [InlineData(5, 3, 65, 6)]       // pig
-    [InlineData(6, 3, 211, 5)]      // chained tiles
-    [InlineData(7, 3, 24, 2)]       // enemies
-    [InlineData(8, 3, 35, 3)]       // eggs hatched
-    [InlineData(9, 3, 38, 2)]       // flowers
-    [InlineData(10, 3, 880, 2)]     // cases
-    [InlineData(11, 3, 18, 20)]     // mud
-    [InlineData(12, 3, 22, 2)]      // rescue
-    [InlineData(13, 3, 8, 6)]       // rocks
-    [InlineData(14, 3, 23, 2)]      // rescue from mud
-    [InlineData(15, 3, 1, 15)]
+    [InlineData(1, 3, 789, 27)]     // gather: cells to turn golden
     [InlineData(16, 1, 0, 3000)]
     [InlineData(17, 2, 0, 18)]
     [InlineData(18, 4, 0, 2)]

@@ -110,7 +110,7 @@ namespace Facebook.Unity
             return r;
         }
 
-        /// <summary>Answers "me", "ID", "me/friends", "me/scores" (GET, or POST of formData["score"]), "app/scores" and "ID/picture".</summary>
+        /// <summary>Answers "me", "ID", a POST of formData["score"] to "me/scores", "app/scores" and "ID/picture".</summary>
         private static Result Graph(string query, HttpMethod method, Dictionary<string, string> formData)
         {
             if (!_loggedIn) return Fail("not logged in");
@@ -135,11 +135,9 @@ namespace Facebook.Unity
             names[UserId] = UserName;
             List<Dictionary<string, object>> scores = new List<Dictionary<string, object>>();
             if (_myScore != null) scores.Add(Score(UserId, UserName, _myScore.Value));
-            List<object> friends = new List<object>();
             foreach (string[] f in Friends())
             {
                 names[f[0]] = f[1];
-                friends.Add(User(f[0], f[1]));
                 scores.Add(Score(f[0], f[1], long.Parse(f[2])));
             }
 
@@ -150,15 +148,13 @@ namespace Facebook.Unity
                 r.Texture = Picture(id, args.ContainsKey("width") ? int.Parse(args["width"]) : 50, args.ContainsKey("height") ? int.Parse(args["height"]) : 50);
                 return r;
             }
-            if (edge == "friends" && id == UserId) return new Result(new Dictionary<string, object> { { "data", friends } });
             if (edge == "scores" && method == HttpMethod.POST && id == UserId)
             {
                 _myScore = long.Parse(formData["score"]);
                 return new Result(new Dictionary<string, object> { { "success", true } });
             }
-            if (edge == "scores" && (id == UserId || parts[0] == "app"))
+            if (edge == "scores" && parts[0] == "app")
             {
-                if (id == UserId) scores.RemoveAll(s => ((Dictionary<string, object>)s["user"])["id"].ToString() != UserId);
                 scores.Sort((a, b) => ((long)b["score"]).CompareTo((long)a["score"]));
                 return new Result(new Dictionary<string, object> { { "data", scores } });
             }

@@ -127,18 +127,16 @@ namespace UnityEngine
         public float endWidth { get; set; } = 1f;
     }
 
-    // Particles are not simulated: a system is alive while it emits and for one particle lifetime after.
+    // Particles are not simulated: a system plays when it comes alive, emits for a second and is alive for one particle lifetime (a second) after.
     public class ParticleSystem : Component
     {
+        const double Duration = 1, Lifetime = 1;
         public bool loop { get; set; }
-        public float duration { get; set; } = 1f;
-        public float startLifetime { get; set; } = 1f;
         public bool enableEmission { get; set; } = true;
-        public bool playOnAwake { get; set; } = true;
         bool playing;
         double start;
 
-        internal override void Activated() { if (playOnAwake) Play(false); }
+        internal override void Activated() { Play(false); }
         public void Play(bool withChildren)
         {
             foreach (ParticleSystem p in Systems(withChildren)) { p.playing = true; p.start = Player.time; }
@@ -147,8 +145,8 @@ namespace UnityEngine
         {
             foreach (ParticleSystem p in Systems(withChildren))
             {
-                double end = p.playing ? (p.loop && p.enableEmission ? double.PositiveInfinity : p.start + p.duration) : double.NegativeInfinity;
-                if (Player.time < end + p.startLifetime) return true;
+                double end = p.playing ? (p.loop && p.enableEmission ? double.PositiveInfinity : p.start + Duration) : double.NegativeInfinity;
+                if (Player.time < end + Lifetime) return true;
             }
             return false;
         }
@@ -171,13 +169,12 @@ namespace UnityEngine
         }
     }
 
-    // The audio device: each play is recorded in Player.AudioLog and printed.
+    // The audio device: each play is printed.
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         bool playing;
         double start;
 
@@ -191,9 +188,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip c, float volumeScale) { Record(c); }
         void Record(AudioClip c)
         {
-            string entry = "AUDIO play " + (c == null ? "(none)" : c.name) + (mute ? " muted" : "");
-            Player.AudioLog.Add(entry);
-            Player.Log.WriteLine(entry);
+            Player.Log.WriteLine("AUDIO play " + (c == null ? "(none)" : c.name));
         }
     }
 }

@@ -35,7 +35,6 @@ namespace UnityEngine
         public static float FrameTime = 1f / 30f;
         public static List<Exception> Exceptions = new List<Exception>();
         public static TextWriter Log = Console.Out;
-        public static List<string> AudioLog = new List<string>();
         public static bool Quitting;
 
         internal static List<GameObject> objects = new List<GameObject>();
@@ -129,7 +128,7 @@ namespace UnityEngine
             foreach (GameObject g in Roots) if (!g.destroyed) DestroyNow(g);
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); pending.Clear(); nextFrame.Clear();
-            Exceptions.Clear(); AudioLog.Clear();
+            Exceptions.Clear();
             time = 0; frameCount = 0; Time.timeScale = 1f; Quitting = false;
             Input.Clear();
             PlayerPrefs.data = null;

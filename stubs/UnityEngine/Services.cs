@@ -46,7 +46,6 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static string GetString(string key, string defaultValue) { return Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static bool HasKey(string key) { return Data.ContainsKey(key); }
         public static void Save()
         {
             var stored = new Dictionary<string, string[]>();
