@@ -68,9 +68,10 @@ public static class Commands
                 {
                     string rest = Rest(line);
                     int sp = rest.LastIndexOf(' ');
-                    GameObject go = Find(rest.Substring(0, sp));
+                    string path = rest.Substring(0, sp);
                     float dy = float.Parse(rest.Substring(sp + 1), CultureInfo.InvariantCulture);
-                    if (go == null || !go.activeInHierarchy) { output.WriteLine("no active object " + rest.Substring(0, sp)); break; }
+                    GameObject go = Find(path);
+                    if (go == null || !go.activeInHierarchy) { output.WriteLine("no active object " + path); break; }
                     UICamera.Press(go, true);
                     Player.Frame();
                     for (int i = 0; i < DRAG_STEPS; i++)
