@@ -17,7 +17,7 @@ public class CFX_Demo_RandomDirectionTranslate : MonoBehaviour
     {
         // The three random values are normalized into a direction, then axis scales or zeroes its
         // components and baseDir is added.
-        dir = new Vector3(Random.Range(0f, 360f), Random.Range(0f, 360f), Random.Range(0f, 360f)).normalized;
+        dir = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)).normalized;
         dir.Scale(axis);
         dir += baseDir;
     }
@@ -25,6 +25,6 @@ public class CFX_Demo_RandomDirectionTranslate : MonoBehaviour
     void Update()
     {
         transform.Translate(dir * speed * Time.deltaTime);
-        if(gravity) transform.Translate(Physics.gravity * Time.deltaTime);
+        if(gravity) transform.Translate(Physics.gravity * Time.deltaTime, Space.World);
     }
 }
