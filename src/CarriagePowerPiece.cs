@@ -84,22 +84,26 @@ public class CarriagePowerPiece : MonoBehaviour
         {
             Destroy(this.gameObject);
             GameEngine.GetInstance().PowerDestroy();
+            return;
         }
          
         if (transform.localPosition.x > GameEngine.GetInstance().tileWidth * GameEngine.GetInstance().colum + MAGIC_NUM)
         {
             Destroy(this.gameObject);
             GameEngine.GetInstance().PowerDestroy();
+            return;
         }
         if (transform.localPosition.y < GameEngine.GetInstance().tileHeight * GameEngine.GetInstance().CurrentWindowStartRow- MAGIC_NUM)
         {
             Destroy(this.gameObject);
             GameEngine.GetInstance().PowerDestroy();
+            return;
         }
         if (transform.localPosition.y > GameEngine.GetInstance().tileHeight * GameEngine.GetInstance().row+ MAGIC_NUM)
         {
             Destroy(this.gameObject);
             GameEngine.GetInstance().PowerDestroy();
+            return;
         }    
         
         //判断当前格子有无可被消除的，若有则销毁
