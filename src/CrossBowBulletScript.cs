@@ -46,7 +46,7 @@ public class CrossBowBulletScript : MonoBehaviour
             
             radianRotate = radianRotate * 180 /3.1415927f;
        
-            if ( tmpDetaY < 0 && tmpDetaX > 0)
+            if ( tmpDetaY < 0 && tmpDetaX >= 0)
             {
                 radianRotate +=180;      
             }
@@ -62,8 +62,6 @@ public class CrossBowBulletScript : MonoBehaviour
     
     private void TweenCompleteHandle()
     {
-        _initRotatingFlag = false;
-     
         if (targetScript == null)
         {
             Destroy(this.gameObject);
@@ -71,6 +69,7 @@ public class CrossBowBulletScript : MonoBehaviour
         }
         else
         {
+            _initRotatingFlag = false;
             float detaDis = (targetScript.transform.position - this.transform.position).sqrMagnitude;
             
             iTween.MoveTo(this.gameObject, iTween.Hash("position" , targetScript.transform.localPosition,"time", 
