@@ -152,6 +152,7 @@ public class CubePowerScript : MonoBehaviour
         targetCubeObj = GameEngine.GetInstance().GetARandomFruitForPower(out xCo, out yCo);
         if ( targetCubeObj == null ) 
         {
+            GameEngine.GetInstance().NotifyCubePowerFlyStopped();
             Destroy(this.gameObject);
             return;
         } 
@@ -169,6 +170,7 @@ public class CubePowerScript : MonoBehaviour
         // 此处需要判断终点苹果是否已经被消除，如果已经被消除则destory 整个power
         if ( targetCubeObj == null )
         {
+            GameEngine.GetInstance().NotifyCubePowerFlyStopped();
             Destroy(this.gameObject);
             return;
         } 
