@@ -47,7 +47,7 @@ using UnityEngine;
 			}else{
 				angle = Mathf.Atan(xOffset/yOffset);
 				angle = angle * 180/Mathf.PI;
-				if(yOffset < 0 && xOffset > 0){
+				if(yOffset < 0 && xOffset >= 0){
 					angle = angle + 180;
 				}else if(xOffset < 0 && yOffset < 0 ){
 					angle = angle - 180 ;
@@ -60,13 +60,13 @@ using UnityEngine;
 		}
 		
 		void TweenCompleteHandle(){
-			_initRotatingFlag = false;
-			
 			if(targetScript == null){
 				Destroy(gameObject);
 				GameEngine.GetInstance().PowerDestroy();
 				return;
 			}
+			
+			_initRotatingFlag = false;
 			
 			float sqrDistance = (targetScript.transform.position - transform.position).sqrMagnitude;
 			iTween.MoveTo(gameObject, iTween.Hash("position", targetScript.transform.localPosition ,
