@@ -27,7 +27,7 @@ public class DataServerManager : MonoBehaviour
         }
         set
         {
-            if (_serverDataRetrieved == value)
+            if (ServerDataRetrieved == value)
             {
                 return;
             }
@@ -62,6 +62,7 @@ public class DataServerManager : MonoBehaviour
     }
     public void ResetFacebookID()
     {
+        facebook_id = string.Empty;
         PlayerPrefs.SetString(FACEBOOK_ID_STORED, string.Empty);
         PlayerPrefs.Save();
     }
