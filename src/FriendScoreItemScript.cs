@@ -8,7 +8,7 @@ public class FriendScoreItemScript : MonoBehaviour {
 
 	/// <summary>
 	/// Start drops the row this far below its placed position. Moving up 20 units per frame, it
-	/// travels for 13 frames and is snapped onto the target on the 14th.
+	/// travels for 12 frames and is snapped onto the target on the 13th.
 	/// </summary>
 	const int FLY_Y_OFFSET = 240;
 	
@@ -20,6 +20,7 @@ public class FriendScoreItemScript : MonoBehaviour {
 	
 	private UISprite _inviteButton;
 	private UITexture _friendIconTexture;
+	private Material _profileMaterial;
 	
 	const float MOVE_FRAMES = 12.0f;
 	const float speedFactor = 0.05f;
@@ -63,7 +64,7 @@ public class FriendScoreItemScript : MonoBehaviour {
 			Material material = new Material (Shader.Find ("Unlit/Transparent Colored"));
 			material.mainTexture = UserProfileImageManager.GetInstance().GetProfile(_fId);
 			
-			_friendIconTexture.material = material;
+			SetProfileMaterial(material);
 		}else{
 			_friendIconTexture.material = FacebookPlayer.GetInstance()._playerMDefault;
 		}
@@ -75,7 +76,7 @@ public class FriendScoreItemScript : MonoBehaviour {
 		if (_moving) {
 						
 			moveIndex++;
-			if (moveIndex > MOVE_FRAMES + 1) {
+			if (moveIndex > MOVE_FRAMES) {
 				_moving = false;
 				transform.localPosition = targetPos;
 			} else {
@@ -90,8 +91,23 @@ public class FriendScoreItemScript : MonoBehaviour {
 			
 			Material material = new Material (Shader.Find ("Unlit/Transparent Colored"));
 			material.mainTexture = UserProfileImageManager.GetInstance().GetProfile(_fId);
-			_friendIconTexture.material = material;
+			SetProfileMaterial(material);
 			
+		}
+	}
+	
+	private void SetProfileMaterial(Material material){
+		if (_profileMaterial != null) {
+			Destroy(_profileMaterial);
+		}
+		_profileMaterial = material;
+		_friendIconTexture.material = material;
+	}
+	
+	void OnDestroy(){
+		if (_profileMaterial != null) {
+			Destroy(_profileMaterial);
+			_profileMaterial = null;
 		}
 	}
 	

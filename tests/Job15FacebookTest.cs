@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -53,5 +54,21 @@ public class Job15FacebookTest : GameTest
         Assert.Contains("nameLabel [label \"Invite friends\"]", output);
         Assert.Contains("CornsLabel [label \"2000\"]", output);
         Assert.Contains("CornsLabel [label \"2000\"]", Start(login + Corns));
+    }
+
+    [Fact]
+    public void TheLeaderboardRowsFlyUpIntoPlaceWithoutPassingIt()
+    {
+        Build();
+        Run("frames 5; click UI Root/Camera/MapView/Map/MapPanel/AAATempO/Stage1; frames 30; click " + Board + "/Window/LoginButton");
+        var highest = new Dictionary<Transform, float>();
+        for (int i = 0; i < 60; i++)
+        {
+            Run("frames 1");
+            foreach (FriendScoreItemScript row in Commands.Find(Board + "/Window/Items").transform.GetComponentsInChildren<FriendScoreItemScript>())
+                highest[row.transform] = Math.Max(highest.GetValueOrDefault(row.transform, float.MinValue), row.transform.localPosition.y);
+        }
+        Assert.Equal(2, highest.Count);   // the player and the invite row
+        foreach ((Transform row, float top) in highest) Assert.Equal(row.localPosition.y, top);
     }
 }
