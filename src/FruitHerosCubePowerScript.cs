@@ -159,7 +159,8 @@ using UnityEngine;
 			targetCubeObj = GameEngine.GetInstance().GetARandomFruit(out randomRow,out randomColum);
 			
 			if(targetCubeObj == null ){
-				Destroy(targetCubeObj);
+				GameEngine.GetInstance().NotifyCubePowerFlyStopped();
+				Destroy(gameObject);
 				return;
 			}
 						
@@ -177,6 +178,7 @@ using UnityEngine;
 		void FlyDownTweenCompleteHandle(){
 			//播放完毕
 			if(targetCubeObj == null ){
+				GameEngine.GetInstance().NotifyCubePowerFlyStopped();
 				Destroy(gameObject);
 				return;
 			}
