@@ -50,13 +50,13 @@ public partial class GameCube : MonoBehaviour
 
 			if (!normalMatchFlag)
 			{
-				// The second step of a double hit reads index level-1, so a double hit from 5
-				// reaches 7 and plays at sprites 4 and 6. The <= 10 checks stop the effects past
+				// The second step of a double hit also reads index level-2, so a double hit from 5
+				// reaches 7 and plays at sprites 4 and 5. The <= 10 checks stop the effects past
 				// the tenth ball.
 				_bowlingLevel++;
 				if (_bowlingLevel <= 10)
 				{
-					GameEngine.GetInstance().PlayBowlingBallDropEffect(_bowlingBallSprites[_bowlingLevel - 1].transform.position);
+					GameEngine.GetInstance().PlayBowlingBallDropEffect(_bowlingBallSprites[_bowlingLevel - 2].transform.position);
 				}
 			}
 			// Resetting the frame index and setting the shake flag and gap restart the shake state
@@ -714,10 +714,10 @@ public partial class GameCube : MonoBehaviour
 		}
 		else if (_driftingBottleLevel == 3)
 		{
-			// The bullet carries the current _type, and the break plays sound 52 instead of the
+			// The bullet carries the stored _driftingBottleType, and the break plays sound 52 instead of the
 			// stage sound 56.
 			DestroyMeNoDelay();
-			GameEngine.GetInstance().BirthDriftingBottleBulletRandom(_xCo, _yCo, transform.position, 1, _type);
+			GameEngine.GetInstance().BirthDriftingBottleBulletRandom(_xCo, _yCo, transform.position, 1, _driftingBottleType);
 			GameEngine.GetInstance().PlayDriftingBottleBreakEffect(transform.position);
 			MusicManager.GetInstance().PlaySE(52, POWER_TIPS_FRAME_COUNT, 4);
 		}
