@@ -668,7 +668,7 @@ public partial class GameCube : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses the stage-jump direction and scale fields, but its own code 7.
+    /// Starts code 7 with its own destroy-jump direction and scale fields.
     /// </summary>
     public void SniffDestroyJump()
     {
@@ -692,9 +692,9 @@ public partial class GameCube : MonoBehaviour
         BackupSniffPos();
 
         _sniff = 7;
-        sniffStageJumpDirection = true;
-        sniffStageJumpWScaleAmt = 1;
-        sniffStageJumpScaleTimes = 1;
+        sniffDestroyScaleDirection = true;
+        sniffDestroyScaleAmt = 1;
+        sniffDestroyScaleTimes = 1;
     }
 
     public void SniffStageJump()

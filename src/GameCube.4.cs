@@ -97,7 +97,7 @@ public partial class GameCube : MonoBehaviour
 					}
 				}
 				else {
-					switch (sniffFallJumpScaleTimes) {
+					switch (sniffDestroyScaleTimes) {
 					case 1:
 						sniffDestroyScaleAmt -= 1.16f * Time.deltaTime;
 						if (sniffDestroyScaleAmt <= 1.10f) {
@@ -112,7 +112,7 @@ public partial class GameCube : MonoBehaviour
 					}
 				}
 
-				float hAddition2 = GameEngine.GetInstance().tileHeight * (1 - sniffFallJumpWScaleAmt);
+				float hAddition2 = GameEngine.GetInstance().tileHeight * (1 - sniffDestroyScaleAmt);
 				transform.localPosition = new Vector3(_sniffOriPosition.x, _sniffOriPosition.y+hAddition2, _sniffOriPosition.z);
 				break;
 			// Mode 1 runs in stages. In stage 1 the amount rises to 1.08 and falls back to 1,
@@ -369,8 +369,8 @@ public partial class GameCube : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ends the running animation. Mode 8 only resets the scale and returns before _sniff is
-	/// cleared. Every other mode clears _sniff, and restores the saved transform only when
+	/// Ends the running animation. Mode 8 only resets the scale and clears _sniff. Every other
+	/// mode clears _sniff, and restores the saved transform only when
 	/// _backupedPos is set.
 	/// </summary>
 	public void StopSniff()
@@ -379,6 +379,7 @@ public partial class GameCube : MonoBehaviour
 		{
 			if(_sniff == 8) {
 				transform.localScale = new Vector3(1f,1f,1f);
+				_sniff = 0;
 				return;
 			}
 
