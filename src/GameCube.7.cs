@@ -215,9 +215,9 @@ public partial class GameCube : MonoBehaviour
 		
 		if(Mathf.Abs(targetCube.transform.localPosition.x - transform.localPosition.x) > WINDMILL_ROTATE_MIN_SPEED){
 
-			_muskMoveDirection = 1;
+			targetCube._muskMoveDirection = 1;
 		}else{
-			_muskMoveDirection = 2;
+			targetCube._muskMoveDirection = 2;
 		}
 
 		targetCube.StartMuskMove();
