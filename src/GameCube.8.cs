@@ -138,7 +138,12 @@ public partial class GameCube : MonoBehaviour
 
 	public void EnableChainSpider(int currentLife)
 	{
+		Transform oldChain = transform.FindChild("Chain");
 		DisableChain();
+		if(oldChain != null)
+		{
+			oldChain.name = "ChainRemoved";
+		}
 		UISprite tmpChain;
 		if(transform.FindChild("Chain") == null)
 		{
