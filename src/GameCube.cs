@@ -207,11 +207,18 @@ public partial class GameCube:MonoBehaviour
 				
 				if(_trappedType == 2)
 				{
+					if(this.transform.FindChild(@"CubeTrappedBg1") != null)
+					{
+						go = this.transform.FindChild(@"CubeTrappedBg1").gameObject;
+					}
+					else
+					{
 					go = GameObject.Instantiate(TrappedPrefab) as GameObject;
                     go.transform.parent = this.transform;
                     go.transform.localPosition = new Vector3(0, 0, 0);
 					go.transform.localScale = new Vector3(GameEngine.GetInstance().GetCubeSpriteWidth(), GameEngine.GetInstance().GetCubeSpriteHeight(),1);
 					go.name = @"CubeTrappedBg1";
+					}
 					UIFilledSprite bg = (UIFilledSprite)go.GetComponent(typeof(UIFilledSprite));
 					bg.spriteName = "trappedMud1";
 					bg.fillAmount = 1;
