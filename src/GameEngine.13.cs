@@ -964,6 +964,7 @@ public partial class GameEngine : MonoBehaviour {
 				if ( j < colum - 1 && _data[i, j + 1] == 0 && !StageManager.GetInstance().BackgroundBlockWall(i, j + 1)) {
 					_data[i, j] = temp;
 					StoreHint(i, j, 2);
+					_hintValid = true;
 					return true;
 				}			
 				
