@@ -787,6 +787,11 @@ public partial class GameEngine : MonoBehaviour
                 xCo = gameCube.GetCOX();
                 yCo = gameCube.GetCOY();
 
+                if (StageManager.GetInstance().BackgroundMudAll(xCo, yCo) || StageManager.GetInstance().BackgroundWallSingle(xCo, yCo))
+                {
+                    continue;
+                }
+
                 return _backgroundBlockObjs[xCo, yCo];
             }
         }
@@ -1094,6 +1099,7 @@ public partial class GameEngine : MonoBehaviour
                     continue;
                 }
 
+                targetCube = gameCube;
                 xCo = gameCube.GetCOX();
                 yCo = gameCube.GetCOY();
 
