@@ -427,11 +427,11 @@ public partial class GameEngine : MonoBehaviour
 				int yyy = cubeScript.GetCOY();
 				
 				// Targets are cubes of the same type as _5PowerCubeType that are not super bombs,
-				// not already destroying, and whose COY lies in the ten-row window.
+				// not already destroying, and whose COX lies in the ten-row window.
 				if( IsTheSameType( cubeScript.GetCubeType(), _5PowerCubeType )
 					&& !cubeScript.IsPowerSuperBomb()
-					&& yyy >= _currentWindowStartRow 
-					&& yyy < _currentWindowStartRow + 10
+					&& xxx >= _currentWindowStartRow 
+					&& xxx < _currentWindowStartRow + 10
 					&& !cubeScript.IsDestroying() )
 				{
 					SuperPowerPieceFlyFromTo1( _5PowerX, _5PowerY, xxx, yyy, cubeScript );
