@@ -80,10 +80,10 @@ using System.Collections;
 			_fallingFlag = true;
 
 			
-			GameEngine.GetInstance().FlyingGatherBulletNum--;
+			GameEngine.GetInstance().FlyingGatherBulletNum++;
 			
 			if(_leftFlag ){
-				xSpeed = UnityEngine.Random.Range(-200,100);
+				xSpeed = UnityEngine.Random.Range(-200,-100);
 			}else{
 				xSpeed = UnityEngine.Random.Range(100,200);
 			}
