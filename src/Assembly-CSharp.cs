@@ -405,7 +405,7 @@ public class UserRewardManager : MonoBehaviour {
 			rewardPlayTimeRewardedFlag30 = 0;
 			rewardPlayTimeRewardedFlag60 = 0;
 		} else {
-			System.DateTime dk = System.DateTime.Parse (dateKey);
+			System.DateTime dk; System.DateTime.TryParse (dateKey, out dk);
 			if (dk.Month == currentDate.Month && dk.Day == currentDate.Day) {
 				rewardPlayTimeDateM = currentDate.Month;
 				rewardPlayTimeDateD = currentDate.Day;
@@ -444,7 +444,7 @@ public class UserRewardManager : MonoBehaviour {
 			rewardPlayLevelValue = 0;
 			rewardPlayLevelRewardedFlag = 0;
 		} else {
-			System.DateTime dk = System.DateTime.Parse (dateKey);
+			System.DateTime dk; System.DateTime.TryParse (dateKey, out dk);
 			if (dk.Month == currentDate.Month && dk.Day == currentDate.Day) {
 				rewardPlayLevelDateM = currentDate.Month;
 				rewardPlayLevelDateD = currentDate.Day;
@@ -469,7 +469,7 @@ public class UserRewardManager : MonoBehaviour {
 		string dateKey = UnityEngine.PlayerPrefs.GetString (REWARD_PLAY_TIME_DATE, string.Empty);
 		System.DateTime currentDate = System.DateTime.Now;
 		
-		System.DateTime dk = System.DateTime.Parse (dateKey);
+		System.DateTime dk; System.DateTime.TryParse (dateKey, out dk);
 		if (dk.Month == currentDate.Month && dk.Day == currentDate.Day) {
 			rewardPlayLevelDateM = currentDate.Month;
 			rewardPlayLevelDateD = currentDate.Day;
@@ -493,7 +493,7 @@ public class UserRewardManager : MonoBehaviour {
 		string dateKey = UnityEngine.PlayerPrefs.GetString (REWARD_PLAY_TIME_DATE, string.Empty);
 		System.DateTime currentDate = System.DateTime.Now;
 		UnityEngine.Debug.Log ("FinishNMinutes  enter  s=" + s);
-		System.DateTime dk = System.DateTime.Parse (dateKey);
+		System.DateTime dk; System.DateTime.TryParse (dateKey, out dk);
 		if (dk.Month == currentDate.Month && dk.Day == currentDate.Day) {
 			UnityEngine.Debug.Log ("FinishNMinutes  enter  played today  rewardPlayTimeValue=" + rewardPlayTimeValue);
 			rewardPlayTimeDateM = currentDate.Month;

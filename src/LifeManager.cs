@@ -229,7 +229,10 @@ public class LifeManager : MonoBehaviour {
 			return 0;	
 		}
 		
-		lastLifeTime = System.DateTime.Parse(s);
+		if (!System.DateTime.TryParse(s, out lastLifeTime)) {
+			SaveLastLifeTime();
+			return 0;
+		}
 		
 		currentTime = System.DateTime.Now;
 		int pastMinutes = (int)(currentTime.Subtract(lastLifeTime).TotalMinutes);
