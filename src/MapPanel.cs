@@ -41,7 +41,6 @@ public class MapPanel : MonoBehaviour {
 		playerObj = ((Transform)((Transform)transform.Find("AAATempO")).Find("Player-Obj")).gameObject;
 		
 		UpdateCloudMusk();
-		GoStage( StageManager.HighestStage + 1 );
 		
 		
 		//显示一部分内容。。。。。。。。。。。。。。
@@ -57,6 +56,7 @@ public class MapPanel : MonoBehaviour {
 		yOffMin = Screen.height*MyUIRoot.GetInstance().UICameraSize() / 2 - 640 - 1 ;   // 个位数相等
 		yOffMax = 19245 - yOffMin ;    
 		contentWrapperObj.transform.localPosition = new Vector3(0,magicMapYOffset,0);
+		GoStage( StageManager.HighestStage + 1 );
 		
 		HideNoNeedStages();
 	}
@@ -65,7 +65,7 @@ public class MapPanel : MonoBehaviour {
 	
 	///<summary>  宽屏幕地图显示  </summary>
 	public void  UpdateStageVisibility(){
-		for(int i=0; i<STAGE_NUM; i++){
+		for(int i=0; i<stageNum; i++){
 			if(Mathf.Abs(stages[i].transform.localPosition.y + transform.localPosition.y) > VISIBLE_GAP){
 				stages[i].gameObject.SetActive(false);
 			}else{
@@ -102,7 +102,7 @@ public class MapPanel : MonoBehaviour {
 	
 	///<summary> 获取 目标 关卡 在 地排图上 的 位置 </summary>
 	public Vector3 GetStagePosition(int targetStage){
-		if(targetStage < 1 || targetStage > STAGE_NUM){
+		if(targetStage < 1 || targetStage > stageNum){
 			Debug.Log("MapPanel   GetStagePosition  000");
 			return new Vector3(0,0,0);
 		}
@@ -149,7 +149,7 @@ public class MapPanel : MonoBehaviour {
 	
 	///<summary> 更新每关的数字 </summary>
 	public void UpdateStageStatus(int stage){
-		if(stage < 1 || stage > STAGE_NUM ){
+		if(stage < 1 || stage > stageNum ){
 			return;
 		}
 		
