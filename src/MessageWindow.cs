@@ -986,6 +986,18 @@ public class MessageWindow : MonoBehaviour
         PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 42.ToString(), 0);
         PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 43.ToString(), 0);
         PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 202.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 11.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 16.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 31.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 41.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 51.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 66.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 81.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 101.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 121.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 131.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 141.ToString(), 0);
+        PlayerPrefs.SetInt(STAGE_TRAINED_RECORD_PREFIX + 171.ToString(), 0);
         
         PlayerPrefs.Save();
 
