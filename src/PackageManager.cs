@@ -376,7 +376,7 @@ public class PackageManager {
     DateTime now = DateTime.Now;
     if (isFreeContinueUnlimited)
       return;
-    if (now.Subtract(freeContinueStartTime).TotalMinutes >= 30) {
+    if (now.Subtract(freeContinueStartTime).TotalMinutes < GetFreeContinueMinutes(freeContinueType)) {
       return;
     }
     int bIndex = BOOSTER_FREE_CONTINUE_30MIN;
