@@ -49,7 +49,7 @@ public class Props3PowerScript : MonoBehaviour {
     //self rotation
     transform.Rotate(new Vector3(0, 0, 1), 640 * Time.deltaTime);
     //move to target
-    if (_frames < FLY_FRAMES) {
+    if (_frames < FLY_FRAMES && targetTransform != null) {
     	//calculate speed facter
     	_speedFacter += 0.008f;
     	//calculate speeds
