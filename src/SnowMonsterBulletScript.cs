@@ -80,7 +80,7 @@ public class SnowMonsterBulletScript : MonoBehaviour
 	{
 		_frameIndex ++;
 		
-		if (_frameIndex % SHAKE_FRAME_GAP == 0)
+		if (_shakingFlag && _frameIndex % SHAKE_FRAME_GAP == 0)
 		{
 			this.transform.localPosition = new Vector3(shakeStartPos.x + UnityEngine.Random.Range(-SHAKE_POS_OFFSET, SHAKE_POS_OFFSET), 
 				                                        shakeStartPos.y + UnityEngine.Random.Range(-SHAKE_POS_OFFSET, SHAKE_POS_OFFSET), 
