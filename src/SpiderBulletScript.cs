@@ -178,7 +178,7 @@ public class SpiderBulletScript : MonoBehaviour
 				this.transform.localPosition = new Vector3(currentTarget.x, currentTarget.y, this.transform.localPosition.z);
 				
 				if (_axFlyBlocksNum >= AX_FLY_MIN_BLOCKS &&
-					GameEngine.GetInstance().CanAxSetToCube(_axFlyingTargetX, _axFlyingTargetY))
+					GameEngine.GetInstance().CanSpiderSetToCube(_axFlyingTargetX, _axFlyingTargetY))
 				{
 					Destroy (this.gameObject);
 					GameEngine.GetInstance().PowerDestroy();
