@@ -38,17 +38,23 @@ public class Job09PlayLevelTest : GameTest
         Assert.Empty(Player.Exceptions);
     }
 
-    [Fact]
-    public void AWinOnTheLastMoveEndsInOneVictoryAndNoLoss()
+    /// <summary>Stage 3 (18 tiles of colour 1 and 18 of colour 2) one colour-2 tile short of its target, with the moves given; returns the winning swap.</summary>
+    (int, int) OneTileShortOnStageThree(int moves)
     {
         Saved(2);
         Build();
         Run("frames 5; click " + Stages + "3; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 200");
         typeof(StageManager).GetField("_gatherNum1", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(StageManager.GetInstance(), 18);
         typeof(StageManager).GetField("_gatherNum2", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(StageManager.GetInstance(), 17);
-        StageManager.GetInstance().StageMoves = 1;   // stage 3: 18 tiles of colour 1 and 18 of colour 2
+        StageManager.GetInstance().StageMoves = moves;
+        return Swap(true, 2);
+    }
+
+    [Fact]
+    public void AWinOnTheLastMoveEndsInOneVictoryAndNoLoss()
+    {
+        (int x, int y) = OneTileShortOnStageThree(1);
         int from = Out.ToString().Length;
-        (int x, int y) = Swap(true, 2);
         Run("swipe " + x + " " + y + " right; frames 3000");
         string log = Out.ToString().Substring(from);
         Assert.Equal(1, log.Split("AUDIO play se15\n").Length - 1);   // the victory animation's sound
@@ -57,6 +63,33 @@ public class Job09PlayLevelTest : GameTest
         Assert.Null(Commands.Find(Failed));
         Assert.Equal(UIManager.VIEW_MAP, UIManager.GetInstance().CurrentView());
         Assert.False(StageManager.StageLocked(4));
+        Assert.Empty(Player.Exceptions);
+    }
+
+    [Fact]
+    public void EachMoveLeftAtTheVictoryBecomesABulletThatSplashesOnItsCell()
+    {
+        (int x, int y) = OneTileShortOnStageThree(3);
+        Run("swipe " + x + " " + y + " right");
+        var flights = new Dictionary<GameObject, List<Vector3>>();
+        for (int i = 0; i < 3000 && UIManager.GetInstance().CurrentView() == 2; i++)
+        {
+            Run("frames 1");
+            foreach (Transform t in Commands.Find("GameEngine/Anchor/PowerPanel").transform)
+                if (t.name == "powerTag")
+                {
+                    if (!flights.ContainsKey(t.gameObject)) flights[t.gameObject] = new List<Vector3>();
+                    flights[t.gameObject].Add(t.localPosition);
+                }
+        }
+        Assert.Equal(2, flights.Count);   // 3 moves, one used by the winning swap
+        foreach (List<Vector3> p in flights.Values)
+        {
+            Vector3 splash = p[p.Count - 1] + (p[1] - p[0]);   // the bullet splashes at the end of its next step
+            Vector3 cell = GameEngine.GetInstance().GetCubePosition((int)System.Math.Round((splash.y - GameEngine.GetInstance().tileHeight / 2) / GameEngine.GetInstance().tileHeight),
+                (int)System.Math.Round((splash.x - GameEngine.GetInstance().tileWidth / 2) / GameEngine.GetInstance().tileWidth));
+            Assert.True(System.Math.Abs(splash.x - cell.x) < 0.5f && System.Math.Abs(splash.y - cell.y) < 0.5f, "splash at " + splash + ", nearest cell at " + cell);
+        }
         Assert.Empty(Player.Exceptions);
     }
 
