@@ -23,12 +23,13 @@ public partial class StageManager
 	
 	public void SetToStageWithoutReset(int t)
 	{
-		for(int i = 1; i <= t; ++i)
+		for(int i = 0; i < t; ++i)
 		{
 			PlayerPrefs.SetInt(LOCK_RECORD_PREFIX + (i + 1).ToString(), 0);
 			PlayerPrefs.SetInt(SCORE_RECORD_PREFIX + (i + 1).ToString(), 150);
 			PlayerPrefs.SetInt(STAR_RECORD_PREFIX + (i + 1).ToString(), UnityEngine.Random.Range(1, 3));
 		}
+		PlayerPrefs.SetInt(LOCK_RECORD_PREFIX + (t + 1).ToString(), 0);
 
 		PlayerPrefs.SetInt(HIGHEST_STAGE_RECORD_PREFIX, t);
 		
@@ -39,7 +40,7 @@ public partial class StageManager
 	
 	public void SetToStage(int t)
 	{
-		for(int i = 1; i <= t; ++i)
+		for(int i = 0; i < t; ++i)
 		{
 			PlayerPrefs.SetInt(LOCK_RECORD_PREFIX + (i + 1).ToString(), 0);
 			PlayerPrefs.SetInt(SCORE_RECORD_PREFIX + (i + 1).ToString(), 150);
@@ -48,12 +49,13 @@ public partial class StageManager
 		
 		PlayerPrefs.SetInt(HIGHEST_STAGE_RECORD_PREFIX, t);
 		
-		for(int i = t + 1; i <= MapPanel.STAGE_NUM; ++i)
+		for(int i = t; i < MapPanel.STAGE_NUM; ++i)
 		{
 			PlayerPrefs.SetInt(LOCK_RECORD_PREFIX + (i + 1).ToString(), 1);
 			PlayerPrefs.SetInt(SCORE_RECORD_PREFIX + (i + 1).ToString(), 0);
 			PlayerPrefs.SetInt(STAR_RECORD_PREFIX + (i + 1).ToString(), 0);
 		}
+		PlayerPrefs.SetInt(LOCK_RECORD_PREFIX + (t + 1).ToString(), 0);
 		
 		PlayerPrefs.SetInt(FIRST_LAUNCH_RECORD_PREFIX, 0);
 		
