@@ -312,7 +312,7 @@ public partial class StageManager
 			return _rescueNum;
 		}
 		set {
-			_rescueNum++;
+			_rescueNum = value;
 		}
 	}
 	
