@@ -136,10 +136,11 @@ public class UserProfileImageManager : MonoBehaviour {
 		
 		// A failed download is only logged. Nothing is saved or notified, so a later call tries
 		// again.
-		if(www.texture != null)
+		Texture2D loadedTexture = new Texture2D(2, 2);
+		if(string.IsNullOrEmpty(www.error) && loadedTexture.LoadImage(www.bytes))
 		{
 			
-			SaveProfile("me", www.texture);
+			SaveProfile("me", loadedTexture);
 				
 			// The panel is notified with fid, although the picture was saved under "me".
 			FacebookLeaderboardPannel.GetInstance().NotifyFriendsProfileLoaded(fid);
@@ -171,10 +172,11 @@ public class UserProfileImageManager : MonoBehaviour {
 		
 		Debug.Log("MY_UserProfileImageManager RequestProfileByURLCo  www error == " + www.error);
 		
-		if(www.texture != null)
+		Texture2D loadedTexture = new Texture2D(2, 2);
+		if(string.IsNullOrEmpty(www.error) && loadedTexture.LoadImage(www.bytes))
 		{
 			
-			SaveProfile(fid, www.texture);
+			SaveProfile(fid, loadedTexture);
 			
 			FacebookLeaderboardPannel.GetInstance().NotifyFriendsProfileLoaded(fid);
 		}

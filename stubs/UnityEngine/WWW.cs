@@ -58,14 +58,5 @@ namespace UnityEngine
         public string error { get { return _done ? _error : null; } }
         public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
-        public Texture2D texture
-        {
-            get
-            {
-                if (!_done || _error != null) return null;
-                Texture2D t = new Texture2D(2, 2);
-                return t.LoadImage(_bytes) ? t : null;
-            }
-        }
     }
 }
