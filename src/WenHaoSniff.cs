@@ -56,6 +56,8 @@ public class WenHaoSniff : MonoBehaviour {
 		if(f){
 			iTween.MoveTo(gameObject,iTween.Hash("position",new Vector3(origPosition.x,origPosition.y+5f,origPosition.z),"time",tweenTime,"islocal",true,"onComplete","MoveUpFinish","onCompleteTarget",gameObject));
 		}else{
+			iTween.Stop(gameObject,"move");
+			transform.localPosition = origPosition;
 		}
 		
 		

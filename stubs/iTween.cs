@@ -1,4 +1,4 @@
-// Stands in for the iTween tweening library: MoveTo/ScaleTo/RotateTo/ColorTo add a component that eases the target every frame and sends onComplete at the end.
+// Stands in for the iTween tweening library: MoveTo/ScaleTo/RotateTo/ColorTo add a component that eases the target every frame and sends onComplete at the end; Stop ends them.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -54,8 +54,13 @@ public class iTween : MonoBehaviour
         Launch(target, Kind.Color, args);
     }
 
-    /// <summary>A new tween replaces a running one of the same kind on the same object.</summary>
-    private static void Launch(GameObject target, Kind kind, Hashtable args)
+    /// <summary>Stops the running tweens of one type ("move", "scale", "rotate", "color") on the object.</summary>
+    public static void Stop(GameObject target, string type)
+    {
+        Stop(target, (Kind)Enum.Parse(typeof(Kind), type, true));
+    }
+
+    private static void Stop(GameObject target, Kind kind)
     {
         foreach (iTween old in target.GetComponents<iTween>())
         {
@@ -65,6 +70,12 @@ public class iTween : MonoBehaviour
                 Destroy(old);
             }
         }
+    }
+
+    /// <summary>A new tween replaces a running one of the same kind on the same object.</summary>
+    private static void Launch(GameObject target, Kind kind, Hashtable args)
+    {
+        Stop(target, kind);
         iTween tw = target.AddComponent<iTween>();
         tw._kind = kind;
         tw._args = args;
