@@ -1,4 +1,4 @@
-// Issue 6: the shipped stages load with their mode and target, and a stage with no level is refused.
+// The shipped stages load with their mode and target, and a stage with no level is refused.
 using Xunit;
 
 public class StageDataTest : GameTest

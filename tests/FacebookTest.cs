@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class Job15FacebookTest : GameTest
+public class FacebookTest : GameTest
 {
     const string Fb = "UI Root/Camera/MessageWindow/facebookWindowPrefab(Clone)/";
     const string Board = "UI Root/Camera/MapView/StageView/Leaderboard";

@@ -5,7 +5,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class Job09PlayLevelTest : GameTest
+public class PlayLevelTest : GameTest
 {
     const string Stages = "UI Root/Camera/MapView/Map/MapPanel/AAATempO/Stage";
     const string Failed = "UI Root/Camera/MessageWindow/stageFailedWindowPrefab(Clone)";

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class Job16AdsAndDataServerTest : GameTest
+public class AdsAndDataServerTest : GameTest
 {
     const string Fb = "UI Root/Camera/MessageWindow/facebookWindowPrefab(Clone)/";
     const string Login = "frames 5; click UI Root/Camera/MapView/Bottom/FacebookButton; frames 20; click " + Fb + "ConnectButton; frames 20; click " + Fb + "CloseButton";
@@ -14,7 +14,7 @@ public class Job16AdsAndDataServerTest : GameTest
     public void ARecordUploadedByOneRunIsSyncedByAnother()
     {
         Start(Login, Server);   // the Facebook id is kept for the next start, which wins stage 1
-        string first = Start("frames 5; " + Job07StartOnMapTest.WinStage1 + "; frames 400", Server);
+        string first = Start("frames 5; " + StartOnMapTest.WinStage1 + "; frames 400", Server);
         Assert.Contains("DataServer POST succees", first);
         Assert.Contains("DataServer UploadLaunchEventCo  POST succees", first);
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-public class Job13ShopTest : GameTest
+public class ShopTest : GameTest
 {
     const string Store = "UI Root/Camera/MessageWindow/goldCornsPurchaseWindowPrefab(Clone)/";
     const string OpenStore = "frames 5; click UI Root/Camera/MapView/Bottom/ShopButton; frames 30; click UI Root/Camera/ShopView/CoinsButton; frames 30; ";

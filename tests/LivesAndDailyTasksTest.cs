@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class Job14LivesAndDailyTasksTest : GameTest
+public class LivesAndDailyTasksTest : GameTest
 {
     const string Stages = "UI Root/Camera/MapView/Map/MapPanel/AAATempO/";
 

@@ -1,6 +1,6 @@
 using Xunit;
 
-public class Job07StartOnMapTest : GameTest
+public class StartOnMapTest : GameTest
 {
     const string Map = "UI Root/Camera/MapView/Map/MapPanel/AAATempO/";
     const string Shown = "show " + Map + "Stage1; show " + Map + "Stage2; show UI Root/Camera/MapView/Top";

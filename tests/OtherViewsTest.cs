@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-public class Job17OtherViewsTest : GameTest
+public class OtherViewsTest : GameTest
 {
     const string Cam = "UI Root/Camera/";
     const string Bottom = "UI Root/Camera/MapView/Bottom/";

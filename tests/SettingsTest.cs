@@ -1,6 +1,6 @@
 using Xunit;
 
-public class Job12SettingsTest : GameTest
+public class SettingsTest : GameTest
 {
     const string Setting = "UI Root/Camera/MessageWindow/settingWindowPrefab(Clone)/";
     const string Open = "frames 30; click UI Root/Camera/MapView/Bottom/SettingButton; frames 30; ";

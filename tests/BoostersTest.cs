@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class Job10BoostersTest : GameTest
+public class BoostersTest : GameTest
 {
     const string Banner = "UI Root/Camera/GameView/BottomBanner/";
     const string Window = "UI Root/Camera/MessageWindow/";

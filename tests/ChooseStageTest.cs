@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class Job08ChooseStageTest : GameTest
+public class ChooseStageTest : GameTest
 {
     const string Stages = "UI Root/Camera/MapView/Map/MapPanel/AAATempO/";
     const string Panel = "UI Root/Camera/MapView/StageView";

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class Job11PauseTest : GameTest
+public class PauseTest : GameTest
 {
     const string Window = "UI Root/Camera/MessageWindow";
     const string Pause = Window + "/pauseWindowPrefab(Clone)";
