@@ -16,7 +16,7 @@ public class BallBulletScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        _sprite = (UISprite)GetComponent(typeof(UISprite)) as UISprite;
+        _sprite = GetComponent(typeof(UISprite)) as UISprite;
         _sprite.MakePixelPerfect();
         _frameIndex = 0;
     }

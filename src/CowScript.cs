@@ -10,7 +10,7 @@ public class CowScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		_sprite = (UISprite)((Transform)transform.Find("cowSprite")).GetComponent(typeof(UISprite)) as UISprite;
+		_sprite = transform.Find("cowSprite").GetComponent(typeof(UISprite)) as UISprite;
 	}
 	
 	 

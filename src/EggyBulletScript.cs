@@ -13,7 +13,7 @@ public class EggyBulletScript : MonoBehaviour
     }
     void Start()
     {
-        _sprite = (UISprite)GetComponent(typeof(UISprite)) as UISprite;
+        _sprite = GetComponent(typeof(UISprite)) as UISprite;
         _sprite.MakePixelPerfect();
         _frameIndex = 0;
     }

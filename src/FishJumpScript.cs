@@ -14,7 +14,7 @@ public class FishJumpScript: MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		_sprite = (UISprite)((Transform)transform.Find("fishSprite")).GetComponent(typeof(UISprite)) as UISprite;
+		_sprite = transform.Find("fishSprite").GetComponent(typeof(UISprite)) as UISprite;
 		_sprite.alpha = 0;
 	}
 	

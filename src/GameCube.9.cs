@@ -238,22 +238,22 @@ public partial class GameCube : MonoBehaviour {
         // flies to _gatherFruit3.
         if(StageManager.GetInstance().GetGatherType(1) == 86)
         {
-            bullet = (GatherBullet)newbullet.GetComponent(typeof(GatherBullet)) as GatherBullet;
+            bullet = newbullet.GetComponent(typeof(GatherBullet)) as GatherBullet;
             bullet.targetTransform = GameTopBannerView.GetInstance()._gatherFruit1.transform;
             bullet.cubeType = 86;
         }else if(StageManager.GetInstance().GetGatherType(2) == 86)
         {
-            bullet = (GatherBullet)newbullet.GetComponent(typeof(GatherBullet)) as GatherBullet;
+            bullet = newbullet.GetComponent(typeof(GatherBullet)) as GatherBullet;
             bullet.targetTransform = GameTopBannerView.GetInstance()._gatherFruit2.transform;
             bullet.cubeType = 86;
         }else if(StageManager.GetInstance().GetGatherType(3) == 86)
         {
-            bullet = (GatherBullet)newbullet.GetComponent(typeof(GatherBullet)) as GatherBullet;
+            bullet = newbullet.GetComponent(typeof(GatherBullet)) as GatherBullet;
             bullet.targetTransform = GameTopBannerView.GetInstance()._gatherFruit3.transform;
             bullet.cubeType = 86;
         }else if(StageManager.GetInstance().GetGatherType(4) == 86)
         {
-            bullet = (GatherBullet)newbullet.GetComponent(typeof(GatherBullet)) as GatherBullet;
+            bullet = newbullet.GetComponent(typeof(GatherBullet)) as GatherBullet;
             bullet.targetTransform = GameTopBannerView.GetInstance()._gatherFruit4.transform;
             bullet.cubeType = 86;
         }
@@ -332,7 +332,7 @@ public partial class GameCube : MonoBehaviour {
         {
             _cubePowerObj.transform.parent = GameEngine.GetInstance()._powerPanel.transform;
             _cubePowerObj.transform.localPosition = new Vector3(_cubePowerObj.transform.localPosition.x, _cubePowerObj.transform.localPosition.y,0);
-            CubePowerScript cps = (CubePowerScript) _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
+            CubePowerScript cps = _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
             cps.FlyToRandomFruit();
             _cubePowerObj = null;
         }
@@ -375,7 +375,7 @@ public partial class GameCube : MonoBehaviour {
         {
         _cubePowerObj.transform.parent = GameEngine.GetInstance()._powerPanel.transform;
         _cubePowerObj.transform.localPosition = new Vector3(_cubePowerObj.transform.localPosition.x, _cubePowerObj.transform.localPosition.y,0);
-        CubePowerScript cps = (CubePowerScript) _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
+        CubePowerScript cps = _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
         cps.FlyToRandomFruit();
         _cubePowerObj = null;
         }
@@ -405,7 +405,7 @@ public partial class GameCube : MonoBehaviour {
         {
         _cubePowerObj.transform.parent = GameEngine.GetInstance()._powerPanel.transform;
         _cubePowerObj.transform.localPosition = new Vector3(_cubePowerObj.transform.localPosition.x, _cubePowerObj.transform.localPosition.y,0);
-        CubePowerScript cps = (CubePowerScript) _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
+        CubePowerScript cps = _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
         cps.FlyToRandomFruit();
         _cubePowerObj = null;
         }
@@ -431,7 +431,7 @@ public partial class GameCube : MonoBehaviour {
         {
         _cubePowerObj.transform.parent = GameEngine.GetInstance()._powerPanel.transform;
         _cubePowerObj.transform.localPosition = new Vector3(_cubePowerObj.transform.localPosition.x, _cubePowerObj.transform.localPosition.y,0);
-        CubePowerScript cps = (CubePowerScript) _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
+        CubePowerScript cps = _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
         cps.FlyToRandomFruit();
         _cubePowerObj = null;
         }
@@ -452,7 +452,7 @@ public partial class GameCube : MonoBehaviour {
         {
         _cubePowerObj.transform.parent = GameEngine.GetInstance()._powerPanel.transform;
         _cubePowerObj.transform.localPosition = new Vector3(_cubePowerObj.transform.localPosition.x, _cubePowerObj.transform.localPosition.y,0);
-        CubePowerScript cps = (CubePowerScript) _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
+        CubePowerScript cps = _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
         cps.FlyToRandomFruit();
         _cubePowerObj = null;
         }
@@ -473,7 +473,7 @@ public partial class GameCube : MonoBehaviour {
         {
         _cubePowerObj.transform.parent = GameEngine.GetInstance()._powerPanel.transform;
         _cubePowerObj.transform.localPosition = new Vector3(_cubePowerObj.transform.localPosition.x, _cubePowerObj.transform.localPosition.y,0);
-        CubePowerScript cps = (CubePowerScript) _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
+        CubePowerScript cps = _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
         cps.FlyToRandomFruit();
         _cubePowerObj = null;
         }
@@ -493,7 +493,7 @@ public partial class GameCube : MonoBehaviour {
         {
         _cubePowerObj.transform.parent = GameEngine.GetInstance()._powerPanel.transform;
         _cubePowerObj.transform.localPosition = new Vector3(_cubePowerObj.transform.localPosition.x, _cubePowerObj.transform.localPosition.y,0);
-        CubePowerScript cps = (CubePowerScript) _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
+        CubePowerScript cps = _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
         cps.FlyToRandomFruit();
         _cubePowerObj = null;
         }
@@ -517,7 +517,7 @@ public partial class GameCube : MonoBehaviour {
         {
         _cubePowerObj.transform.parent = GameEngine.GetInstance()._powerPanel.transform;
         _cubePowerObj.transform.localPosition = new Vector3(_cubePowerObj.transform.localPosition.x, _cubePowerObj.transform.localPosition.y,0);
-        CubePowerScript cps = (CubePowerScript) _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
+        CubePowerScript cps = _cubePowerObj.GetComponent(typeof(CubePowerScript)) as CubePowerScript;
         cps.FlyToRandomFruit();
         _cubePowerObj = null;
         }

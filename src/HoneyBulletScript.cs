@@ -14,7 +14,7 @@ public class HoneyBulletScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        _sprite = (UISprite)GetComponent(typeof(UISprite)) as UISprite;
+        _sprite = GetComponent(typeof(UISprite)) as UISprite;
         _sprite.MakePixelPerfect();
         _frameIndex = 0;
     }

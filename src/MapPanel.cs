@@ -32,19 +32,19 @@ public class MapPanel : MonoBehaviour {
 		_instance = this;
 		//find object in child
 		for(int i=0; i<stageNum; i++){
-				stages[i] = ((Transform)((Transform)transform.Find("AAATempO")).Find("Stage"+(i+1).ToString())).gameObject;
+				stages[i] = transform.Find("AAATempO").Find("Stage"+(i+1).ToString()).gameObject;
 			
 		}
 		
-		_dragPannel = (UIPanel)GetComponent(typeof(UIPanel)) as UIPanel; 
+		_dragPannel = GetComponent(typeof(UIPanel)) as UIPanel; 
 		
-		playerObj = ((Transform)((Transform)transform.Find("AAATempO")).Find("Player-Obj")).gameObject;
+		playerObj = transform.Find("AAATempO").Find("Player-Obj").gameObject;
 		
 		UpdateCloudMusk();
 		
 		
 		//显示一部分内容。。。。。。。。。。。。。。
-		mapPanel = (UIPanel)GetComponent(typeof(UIPanel)) as UIPanel;
+		mapPanel = GetComponent(typeof(UIPanel)) as UIPanel;
 		mapPanel.clipRange = new Vector4(0,0, 2000f, Screen.height*MyUIRoot.GetInstance().UICameraSize());   //没有基于大屏作限制，可能高度不够
 		
 		if( Screen.height*640f/Screen.width > 960 ){
@@ -79,8 +79,8 @@ public class MapPanel : MonoBehaviour {
 	///<summary>  地图  显示所需部分  </summary>
 	public void HideNoNeedStages(){
 		for(int i=STAGE_NUM ; ;i++){         //在目前最大关卡STAGE_NUM之内
-			if((Transform)transform.Find("AAATempO").Find("Stage"+(i+1).ToString())!= null){
-				((Transform)transform.Find("AAATempO").Find("Stage"+(i+1).ToString())).gameObject.SetActive(false);
+			if(transform.Find("AAATempO").Find("Stage"+(i+1).ToString())!= null){
+				transform.Find("AAATempO").Find("Stage"+(i+1).ToString()).gameObject.SetActive(false);
 			}else{
 				break;
 			}
@@ -153,7 +153,7 @@ public class MapPanel : MonoBehaviour {
 			return;
 		}
 		
-		StageClickScript scpt = (StageClickScript)stages[stage - 1].GetComponent(typeof(StageClickScript)) as StageClickScript;
+		StageClickScript scpt = stages[stage - 1].GetComponent(typeof(StageClickScript)) as StageClickScript;
 		
 		scpt.UpdateStatus();
 		//云处理。。。。。。

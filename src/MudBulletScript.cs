@@ -18,7 +18,7 @@ public class MudBulletScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        _sprite = (UISprite)GetComponent(typeof(UISprite)) as UISprite;
+        _sprite = GetComponent(typeof(UISprite)) as UISprite;
         _sprite.MakePixelPerfect();
         _frameIndex = 0;
         GameEngine.GetInstance().FlyingMudNum++;

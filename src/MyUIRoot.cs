@@ -52,8 +52,8 @@ public class MyUIRoot : MonoBehaviour
     void Start()
     {
 		_instance = this;
-        _uiRoot = (UIRoot)GetComponent(typeof(UIRoot)) as UIRoot;
-        _uiCamera = (Camera)_uiRoot.transform.FindChild("Camera").GetComponent(typeof(Camera)) as Camera;
+        _uiRoot = GetComponent(typeof(UIRoot)) as UIRoot;
+        _uiCamera = _uiRoot.transform.FindChild("Camera").GetComponent(typeof(Camera)) as Camera;
 		pixelDist = 2.0f/(float)_uiRoot.manualHeight;
 
         //游戏面板 移植

@@ -10,7 +10,7 @@ public class SheepScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		_sprite = (UISprite)((Transform)transform.Find("sheepSprite")).GetComponent(typeof(UISprite)) as UISprite;
+		_sprite = transform.Find("sheepSprite").GetComponent(typeof(UISprite)) as UISprite;
 	}
 	
 	// Update is called once per frame

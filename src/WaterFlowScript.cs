@@ -13,7 +13,7 @@ public class WaterFlowScript: MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		_sprite = (UISprite)((Transform)transform.Find("waterFlow")).GetComponent(typeof(UISprite)) as UISprite;
+		_sprite = transform.Find("waterFlow").GetComponent(typeof(UISprite)) as UISprite;
 		_sprite.alpha = 1;
 	}
 	

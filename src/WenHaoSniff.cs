@@ -20,7 +20,7 @@ public class WenHaoSniff : MonoBehaviour {
 	void Start () {
 		tweenTime = 0.2f;
 		rotateSpeed = 100f;
-		_sprite = (UISprite)GetComponent(typeof(UISprite)) as UISprite;
+		_sprite = GetComponent(typeof(UISprite)) as UISprite;
 		origPosition = transform.localPosition;
 		
 		sniff = false;
