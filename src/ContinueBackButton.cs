@@ -14,6 +14,6 @@ public class ContinueBackButton : MonoBehaviour
 
 	void OnClick()
 	{
-        UIManager.GetInstance().ShowView(1);
+        UIManager.GetInstance().ShowView(UIManager.VIEW_MAP);
 	}
 }

@@ -17,12 +17,12 @@ public class ContinueGameButton : MonoBehaviour
         if (StageManager.HighestStage <= 0)
         {
             MusicManager.GetInstance().PlayButtonClickSound();
-            UIManager.GetInstance().ShowView(1);
+            UIManager.GetInstance().ShowView(UIManager.VIEW_MAP);
         }
         else if (PackageManager.GetInstance().IsFreeContinue)
         {
             MusicManager.GetInstance().PlaySE(19, 100, 2);
-            UIManager.GetInstance().ShowView(1);
+            UIManager.GetInstance().ShowView(UIManager.VIEW_MAP);
         }
         else if (UserManager.GetInstance().Corns < 500)
         {
@@ -33,7 +33,7 @@ public class ContinueGameButton : MonoBehaviour
         {
             UserManager.GetInstance().UseCorns(500);
             MusicManager.GetInstance().PlaySE(19, 100, 2);
-            UIManager.GetInstance().ShowView(1);
+            UIManager.GetInstance().ShowView(UIManager.VIEW_MAP);
             Umeng.GA.Use("Continue", 1, 500d);
         }
     }

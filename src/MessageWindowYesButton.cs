@@ -11,7 +11,7 @@ public class MessageWindowYesButton : MonoBehaviour
             case MessageWindow.MESSAGE_WINDOW_EXIT_GAME_CONFIRM:
                 MessageWindow.GetInstance().Hide();
                 MessageWindow.GetInstance().ClosePauseWindow();
-                UIManager.GetInstance().ShowView(1);
+                UIManager.GetInstance().ShowView(UIManager.VIEW_MAP);
                 break;
             case MessageWindow.MESSAGE_WINDOW_QUIT_GAME:
                 Application.Quit();

@@ -30,7 +30,7 @@ public class PauseRestartButton : MonoBehaviour
             StageManager.GetInstance().ReInitStageData(UserManager.GetInstance().Stage);
             StageDescPanel.GetInstance().PanelPreload();
             StageTargetObj.GetInstance().UpdateTarget();
-            UIManager.GetInstance().ShowView(2);
+            UIManager.GetInstance().ShowView(UIManager.VIEW_GAME);
 
             //关卡界面广告
             AdBannerManager.GetInstance().ShowInterstitialAD();

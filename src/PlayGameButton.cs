@@ -12,6 +12,6 @@ public class PlayGameButton : MonoBehaviour
         }
 
         StageManager.GetInstance().GotoStage(UserManager.GetInstance().Stage);
-        UIManager.GetInstance().ShowView(2);
+        UIManager.GetInstance().ShowView(UIManager.VIEW_GAME);
 	}
 }

@@ -100,7 +100,7 @@ public class StageClickScript : MonoBehaviour
             return;
         }
 
-        if (UIManager.GetInstance().CurrentView() != 1)
+        if (UIManager.GetInstance().CurrentView() != UIManager.VIEW_MAP)
         {
             return;
         }

@@ -20,7 +20,7 @@ public class PlayLevelTest : GameTest
     void Play(int stage, string first = "")
     {
         Run("frames 5; click " + Stages + stage + "; frames 30; click UI Root/Camera/MapView/StageView/PlayButton; frames 150" + first);
-        for (int i = 0; i < 60 && !GameEngine.GetInstance().Splashing && UIManager.GetInstance().CurrentView() == 2 && Commands.Find(Failed) == null; i++)
+        for (int i = 0; i < 60 && !GameEngine.GetInstance().Splashing && UIManager.GetInstance().CurrentView() == UIManager.VIEW_GAME && Commands.Find(Failed) == null; i++)
             Run("swipe " + Engine("hintX") + " " + Engine("hintY") + " " + Dirs[Engine("hintDirection")] + "; frames 90");
     }
 
@@ -72,7 +72,7 @@ public class PlayLevelTest : GameTest
         (int x, int y) = OneTileShortOnStageThree(3);
         Run("swipe " + x + " " + y + " right");
         var flights = new Dictionary<GameObject, List<Vector3>>();
-        for (int i = 0; i < 3000 && UIManager.GetInstance().CurrentView() == 2; i++)
+        for (int i = 0; i < 3000 && UIManager.GetInstance().CurrentView() == UIManager.VIEW_GAME; i++)
         {
             Run("frames 1");
             foreach (Transform t in Commands.Find("GameEngine/Anchor/PowerPanel").transform)
