@@ -1,7 +1,8 @@
 /*
- * Cell queries over the layer grids that StageManager.4-6 leave out: the mud variants of cloud
- * chains, key cloud chains and enemy 3, the cube-6 chains, foam blocks, and the frame layers
- * (belt arrows, borders, colour frames, portals, sand and mud frames). Codes are in CODES.md.
+ * Cell queries over the layer grids that StageManager's bomb, mud, foam, candy and black hole
+ * queries leave out: the mud variants of cloud chains, key cloud chains and enemy 3, the cube-6
+ * chains, foam blocks, and the frame layers (belt arrows, borders, colour frames, portals, sand
+ * and mud frames). Codes are in CODES.md.
  * Off-board cells give false, 0 through out parameters, and no write for the setters.
  */
 using UnityEngine;
